@@ -1,0 +1,6 @@
+/// <summary>
+/// iOSのストアを管理するクラスです
+/// </summary>
+public class IOSStoreManager : StoreManagerBase{
+	
+}
