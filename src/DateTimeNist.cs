@@ -6,6 +6,9 @@ using UnityEngine;
 
 public class DateTimeNist
 {
+    // 時刻を問い合わせるURL
+    public static string Url = "http://nist.time.gov/actualtime.cgi?lzbc=siqm9b";
+
      // インターネット上の時刻を取得する
     public static DateTime Now
     {
@@ -14,7 +17,7 @@ public class DateTimeNist
             DateTime utcTime = DateTime.MinValue;
 
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(
-                                  "http://nist.time.gov/actualtime.cgi?lzbc=siqm9b");
+                                  Url);
 
             req.Method = "GET";
             req.Accept = "text/html, application/xhtml+xml, */*";

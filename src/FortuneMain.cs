@@ -196,7 +196,7 @@ public class FortuneMain : MonoBehaviour
 			break;
 		case( (int)FortuneEventType.EVENT_TWITTER):
             GlobalData.SoundPlay(GlobalData.BGM_TYPE.SE_ENTER);
-            GlobalData.SendTwitter(twitterMessage);
+            GlobalData.SendTwitter(twitterMessage, null, null);
 
             break;
 		}
@@ -206,7 +206,7 @@ public class FortuneMain : MonoBehaviour
     public void ClickEventDialog()
     {
         // Button state is only read while a dialog is open.
-        if (m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag() == DialogBox.DialogMode.NON)
+        if (m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag() == DialogBox.DialogType.MESSAGE_NON)
         {
             return;
         }

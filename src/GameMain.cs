@@ -624,7 +624,7 @@ public class GameMain : MonoBehaviour{
 	/// </summary>
 	public void ClickEventDialog(){
 		DialogBox.DialogType no = m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag();
-		if(no == DialogBox.DialogType.NONE){
+		if(no == DialogBox.DialogType.MESSAGE_NON){
 			return;
 		}
 

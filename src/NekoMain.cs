@@ -115,7 +115,7 @@ public class NekoMain : MonoBehaviour {
 	//--ダイアログイベント判定用
 	public void ClickEventDialog(){
 		//--ダイアログが開いてない場合
-		if (m_dialogBox.GetComponent<DialogBox> ().GetDialogTypeFlag () == (int)DialogBox.DialogType.DIALOG_NON) {
+		if (m_dialogBox.GetComponent<DialogBox> ().GetDialogTypeFlag () == (int)DialogBox.DialogType.MESSAGE_NON) {
 			return;
 		}
 		

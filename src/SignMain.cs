@@ -206,7 +206,7 @@ public class SignMain : MonoBehaviour
 	private void InitSign()
 	{
 		//現在選ばれている星座を初期化
-		nowSigntype = (int)GlobalData.SIGN_TYPE.SIGN_NON;
+		nowSigntype = (int)GlobalData.SIGN_TYPE.NON;
 
 		//現在の星座ボタンを非表示
 		m_signObject[ (int)SignObjectType.CENTER_SPRITE].SetActive( false);

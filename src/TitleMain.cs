@@ -179,7 +179,7 @@ public class TitleMain : MonoBehaviour {
 		ClickEventDialog();
 		
 		// ハートが最大でない間の回復残り時間表示
-		if((GlobalData.GetHeartNum() <= 10)&&(GlobalData.GetSystemTimeErrorFlag())&&(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.NON_DIALOG)){
+		if((GlobalData.GetHeartNum() <= 10)&&(GlobalData.GetSystemTimeErrorFlag())&&(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.MESSAGE_NON)){
 			// ハートの回復時間を取得して
 			string recoveryString2 = GlobalData.GetRecoveryTimeString2();
 			// 文字として表示する
@@ -206,7 +206,7 @@ public class TitleMain : MonoBehaviour {
 				checkNtcFlag = false;
 				CheckSystemDateError();
 				// 何らかの表示物がでてきていたら消す。
-				if(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.NON_DIALOG){
+				if(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.MESSAGE_NON){
 					// 若干怪しい、逃げ方ではあるけど。。。
 					m_gameMainObject[(int)TitleMainObjectType.NOT_TOUCH_IMAGE].SetActive(false);
 					// 今日の運勢を取得できていなかった場合、必ず、ロード失敗ダイアログを再表示する。
@@ -472,7 +472,7 @@ public class TitleMain : MonoBehaviour {
 	public void ClickEventDialog(){
 		// ダイアログが表示されているかどうかの取得して
 		// 何かしらの表示が行われていたら続行
-		if(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.NON_DIALOG){
+		if(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.MESSAGE_NON){
 			return;
 		}
 		
