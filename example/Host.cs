@@ -19,6 +19,7 @@ public static class Host
 		RegisterResources();
 		Player.RegisterScene("LoadScene", LoadScene.Build);
 		Player.RegisterScene("TitleScene", TitleScene.Build);
+		Player.RegisterScene("SignScene", SignScene.Build);
 		DateTimeNist.Url = TimeServer.Start();
 		Player.LoadScene("LoadScene");
 	}

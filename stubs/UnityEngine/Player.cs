@@ -57,7 +57,11 @@ namespace UnityEngine
 			Screen.height = height;
 		}
 
-		public static void LoadScene(string name) { SwitchScene(name); }
+		/// <summary>Loads the scene and runs its first frame, as the screen first shows it.</summary>
+		public static void LoadScene(string name)
+		{
+			if (SwitchScene(name)) Step();
+		}
 
 		public static void Frame(int count = 1)
 		{
@@ -217,22 +221,23 @@ namespace UnityEngine
 			keyUp = KeyCode.None;
 			pointerWasDown = pointerDown;
 			ProcessDestroys();
-			if (pendingScene != null) SwitchScene(pendingScene);
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
+			// Input can only reach a new scene after its first frame is on the screen.
+			if (pendingScene != null && SwitchScene(pendingScene)) Step();
 		}
 
 		internal static void NextFrame(Action action) { later.Add(action); }
 
 		internal static void RequestScene(string name) { pendingScene = name; }
 
-		static void SwitchScene(string name)
+		static bool SwitchScene(string name)
 		{
 			pendingScene = null;
 			if (!builders.TryGetValue(name, out Action build))
 			{
 				Console.WriteLine("[scene] no builder for " + name + "; staying in " + SceneName);
-				return;
+				return false;
 			}
 			foreach (GameObject root in all.Where(g => g.transform.parent == null && !g.kept).ToArray()) DestroyNow(root);
 			SceneName = name;
@@ -245,6 +250,7 @@ namespace UnityEngine
 					foreach (MonoBehaviour b in Scripts(go))
 						if (!b.awoken) Wake(b);
 			ProcessDestroys();
+			return true;
 		}
 
 		internal static void Destroy(Object obj)
