@@ -97,6 +97,7 @@ public static class Build
 	{
 		GameObject go = Make(name, parent);
 		FontSprite font = go.AddComponent<FontSprite>();
+		font.m_reportSprite = Resources.LoadAll<Sprite>("Texture/36-appare-font01");
 		font.m_fontObject = new GameObject[8];
 		for (int i = 0; i < font.m_fontObject.Length; i++) font.m_fontObject[i] = Img("GLYPH" + i, go);
 		return go;

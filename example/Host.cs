@@ -20,6 +20,8 @@ public static class Host
 		Player.RegisterScene("LoadScene", LoadScene.Build);
 		Player.RegisterScene("TitleScene", TitleScene.Build);
 		Player.RegisterScene("SignScene", SignScene.Build);
+		Player.RegisterScene("GameScene", GameScene.Build);
+		GameScene.Register();
 		DateTimeNist.Url = TimeServer.Start();
 		Player.LoadScene("LoadScene");
 	}
@@ -29,7 +31,8 @@ public static class Host
 	{
 		string[,] cats = CommonData.GetNekoStringArray();
 		for (int i = 0; i < cats.GetLength(0); i++) Player.RegisterResource("Cat/" + cats[i, 3], new Sprite());
-		Player.RegisterSheet("Texture/36-appare-font01", Enumerable.Range(0, 18).Select(i => new Sprite { name = "36-appare-font01_" + i }).ToArray());
+		// The glyph sheet's slices, in the order of the sheet: each placeholder is named after its glyph.
+		Player.RegisterSheet("Texture/36-appare-font01", "天晴重ねならず！一二三四五六七八九〇".Select(c => new Sprite { name = "glyph " + c }).ToArray());
 		foreach (string clip in GlobalData.BGM_TITLE) Player.RegisterResource("Sound/" + clip, new AudioClip());
 	}
 

@@ -120,7 +120,7 @@ namespace UnityEngine
 			AppsFlyer.Reset();
 		}
 
-		/// <summary>Each active object with a Text or image whose position lies on the screen, by path.</summary>
+		/// <summary>Each active object with a Text or image whose position lies on the screen, by path, with its local position.</summary>
 		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -135,7 +135,8 @@ namespace UnityEngine
 			Graphic graphic = go.GetComponent<Graphic>();
 			if (graphic != null && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height)
 			{
-				sb.Append(path);
+				Vector3 local = go.transform.localPosition;
+				sb.Append(path + "  at (" + Mathf.RoundToInt(local.x) + ", " + Mathf.RoundToInt(local.y) + ")");
 				if (graphic is Text text) sb.Append("  \"" + text.text.Replace("\n", "") + "\"");
 				if (graphic is Image image && image.sprite != null) sb.Append("  [" + image.sprite.name + "]");
 				Selectable s = go.GetComponent<Selectable>();
