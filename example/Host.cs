@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -22,6 +23,10 @@ public static class Host
 		Player.RegisterScene("SignScene", SignScene.Build);
 		Player.RegisterScene("GameScene", GameScene.Build);
 		GameScene.Register();
+		Player.RegisterScene("NekoScene", NekoScene.Build);
+		NekoScene.Register();
+		Player.RegisterScene("RecordScene", RecordScene.Build);
+		Player.RegisterScene("FortuneScene", FortuneScene.Build);
 		DateTimeNist.Url = TimeServer.Start();
 		Player.LoadScene("LoadScene");
 	}
@@ -74,7 +79,7 @@ public static class Host
 			Drag(Find(w[1]), new Vector2(float.Parse(w[2]), float.Parse(w[3])));
 			break;
 		case "touch":
-			Touch(new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])));
+			Touch(new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])), w.Length > 5 ? int.Parse(w[5]) : 6);
 			break;
 		case "key":
 			Player.KeyUp(KeyCode.Escape);
@@ -91,14 +96,16 @@ public static class Host
 			Console.WriteLine(Player.SceneName);
 			break;
 		default:
-			Console.WriteLine("commands: frame [N], wait <s>, call <method> [int], tap <path>, drag <path> <x> <y>, touch <x1> <y1> <x2> <y2>, key escape, pause, resume, screen, scene");
+			Console.WriteLine("commands: frame [N], wait <s>, call <method> [int], tap <path>, drag <path> <x> <y>, touch <x1> <y1> <x2> <y2> [frames], key escape, pause, resume, screen, scene");
 			break;
 		}
 	}
 
+	/// <summary>The object at the path; of several with the same path, the first on the screen.</summary>
 	static GameObject Find(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		List<GameObject> all = Player.FindAll(path);
+		GameObject go = all.FirstOrDefault(Player.OnScreen) ?? all.FirstOrDefault();
 		if (go == null) Console.WriteLine("nothing at " + path);
 		return go;
 	}
@@ -122,10 +129,9 @@ public static class Host
 		Player.Frame();
 	}
 
-	/// <summary>Press at one point, move to the other over some frames, release.</summary>
-	static void Touch(Vector2 from, Vector2 to)
+	/// <summary>Press at one point, move to the other over some frames (6 when not given), release.</summary>
+	static void Touch(Vector2 from, Vector2 to, int steps)
 	{
-		const int steps = 6;
 		for (int i = 0; i <= steps; i++)
 		{
 			Player.SetPointer(true, from + (to - from) * ((float)i / steps));

@@ -120,7 +120,7 @@ namespace UnityEngine
 			AppsFlyer.Reset();
 		}
 
-		/// <summary>Each active object with a Text or image whose position lies on the screen, by path, with its local position.</summary>
+		/// <summary>Each active object with a Text or image whose position lies on the screen, by path, with its local position, and an Image's colour when it isn't white.</summary>
 		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -131,14 +131,14 @@ namespace UnityEngine
 		static void Print(GameObject go, string path, StringBuilder sb)
 		{
 			if (!go.activeSelf) return;
-			Vector3 p = go.transform.position;
 			Graphic graphic = go.GetComponent<Graphic>();
-			if (graphic != null && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height)
+			if (graphic != null && OnScreen(go))
 			{
 				Vector3 local = go.transform.localPosition;
 				sb.Append(path + "  at (" + Mathf.RoundToInt(local.x) + ", " + Mathf.RoundToInt(local.y) + ")");
 				if (graphic is Text text) sb.Append("  \"" + text.text.Replace("\n", "") + "\"");
 				if (graphic is Image image && image.sprite != null) sb.Append("  [" + image.sprite.name + "]");
+				if (graphic is Image && graphic.color != Color.white) sb.Append("  " + graphic.color);
 				Selectable s = go.GetComponent<Selectable>();
 				if (s != null && !s.interactable) sb.Append("  (locked)");
 				sb.AppendLine();
@@ -312,18 +312,32 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static GameObject Find(string path)
+		internal static GameObject Find(string path) { return FindAll(path).FirstOrDefault(); }
+
+		/// <summary>Every active object at the path, in hierarchy order: a name alone matches at any depth, a path
+		/// starts at a root.</summary>
+		public static List<GameObject> FindAll(string path)
 		{
 			string[] parts = path.Trim('/').Split('/');
+			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in all.ToArray())
-			{
-				if (go.name != parts[0] || !go.activeInHierarchy || (parts.Length > 1 && go.transform.parent != null)) continue;
-				Transform t = go.transform;
-				for (int i = 1; i < parts.Length && t != null; i++)
-					t = t.children.FirstOrDefault(c => c.gameObject.activeSelf && c.name == parts[i]);
-				if (t != null) return t.gameObject;
-			}
-			return null;
+				if (go.name == parts[0] && go.activeInHierarchy && (parts.Length == 1 || go.transform.parent == null)) Descend(go.transform, parts, 1, found);
+			return found;
+		}
+
+		static void Descend(Transform t, string[] parts, int depth, List<GameObject> found)
+		{
+			if (depth == parts.Length) found.Add(t.gameObject);
+			else
+				foreach (Transform c in t.children.ToArray())
+					if (c.gameObject.activeSelf && c.name == parts[depth]) Descend(c, parts, depth + 1, found);
+		}
+
+		/// <summary>Whether the object's position lies on the screen.</summary>
+		public static bool OnScreen(GameObject go)
+		{
+			Vector3 p = go.transform.position;
+			return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
