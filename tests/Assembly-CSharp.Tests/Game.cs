@@ -39,6 +39,12 @@ public static class Game
 		return text;
 	}
 
+	/// <summary>The screen line of the object whose path ends with the given part, or "" when it isn't shown.</summary>
+	public static string Line(string screen, string path)
+	{
+		return screen.Split('\n').LastOrDefault(l => l.Split("  ")[0].EndsWith(path)) ?? "";
+	}
+
 	/// <summary>A folder holding FortuneData rows for the given months, each value 352 for every day and sign.</summary>
 	public static string FortuneDir(params int[] months)
 	{

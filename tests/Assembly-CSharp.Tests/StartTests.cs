@@ -28,7 +28,7 @@ public class StartTests
 		Game.Start(Directory.CreateTempSubdirectory("ncmb").FullName);
 		string shown = Game.Run("frame 10", "screen");
 
-		Assert.Contains("DialogSet/TEXT2  \"読み込みに失敗しました\"", shown);
+		Assert.EndsWith("\"読み込みに失敗しました\"", Game.Line(shown, "DialogSet/TEXT2"));
 	}
 
 	[Fact]
