@@ -15,7 +15,7 @@ public static class FortuneScene
 		GameObject root = Make("FortuneMain", null);
 		FortuneMain main = root.AddComponent<FortuneMain>();
 		GameObject canvas = Canvas(root);
-		GameObject set = Make("FORTUNE_SET", canvas);
+		GameObject set = Img("FORTUNE_SET", canvas);
 		int row = 0;
 		main.m_gameMainObject = Slots(Nested(typeof(FortuneMain), "FortuneMainObjectType"), name =>
 		{

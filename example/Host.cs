@@ -81,6 +81,14 @@ public static class Host
 		case "touch":
 			Touch(new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])), w.Length > 5 ? int.Parse(w[5]) : 6);
 			break;
+		case "hover":
+		case "leave":
+			GameObject target = Find(w[1]);
+			if (target == null) break;
+			PointerEventData pointer = new PointerEventData { position = target.transform.position };
+			if (w[0] == "hover") Player.Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(pointer));
+			else Player.Send<IPointerExitHandler>(target, h => h.OnPointerExit(pointer));
+			break;
 		case "key":
 			Player.KeyUp(KeyCode.Escape);
 			Player.Frame();
@@ -96,7 +104,7 @@ public static class Host
 			Console.WriteLine(Player.SceneName);
 			break;
 		default:
-			Console.WriteLine("commands: frame [N], wait <s>, call <method> [int], tap <path>, drag <path> <x> <y>, touch <x1> <y1> <x2> <y2> [frames], key escape, pause, resume, screen, scene");
+			Console.WriteLine("commands: frame [N], wait <s>, call <method> [int], tap <path>, drag <path> <x> <y>, touch <x1> <y1> <x2> <y2> [frames], hover <path>, leave <path>, key escape, pause, resume, screen, scene");
 			break;
 		}
 	}

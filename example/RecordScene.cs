@@ -26,7 +26,7 @@ public static class RecordScene
 			case "LABEL_TEXT": return Txt(name, canvas, 0, 500);
 			case "OBJECT_MAX": return null;
 			}
-			if (name.EndsWith("_SET")) return Make(name, canvas);
+			if (name.EndsWith("_SET")) return Img(name, canvas);
 			return null;
 		});
 		Array.Resize(ref main.m_gameMainObject, main.m_gameMainObject.Length - 1);

@@ -14,7 +14,7 @@ public static class SignScene
 		GameObject root = Make("SignMain", null);
 		SignMain main = root.AddComponent<SignMain>();
 		GameObject canvas = Canvas(root);
-		GameObject set = Make("SIGN_SET", canvas);
+		GameObject set = Img("SIGN_SET", canvas);
 		main.m_signObject = Slots(Nested(typeof(SignMain), "SignObjectType"), name =>
 		{
 			switch (name)

@@ -44,7 +44,7 @@ public static class TitleScene
 		button("WEBLINK_BUTTON", 104, menu, 0, 0);
 		button("ALLDELETE_BUTTON", 105, menu, 0, -100);
 		button("CLOSE_BUTTON", 101, menu, 0, -200);
-		button("START_BUTTON", 1, canvas, 0, -340);
+		button("START_BUTTON", 1, canvas, 0, -340).AddComponent<TapOverComponent>();
 
 		main.m_debugObject = Slots(Nested(typeof(TitleMain), "DebugObject"), name => null);
 		main.m_debugObject[0] = button("DEBUG_BUTTON", 1001, canvas, -300, 600);

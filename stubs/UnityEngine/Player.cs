@@ -120,7 +120,7 @@ namespace UnityEngine
 			AppsFlyer.Reset();
 		}
 
-		/// <summary>Each active object with a Text or image whose position lies on the screen, by path, with its local position, and an Image's colour when it isn't white.</summary>
+		/// <summary>Each active object with a Text or image whose position lies on the screen, by path, with its local position, an Image's colour when it isn't white and the scale when it isn't one.</summary>
 		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -139,6 +139,7 @@ namespace UnityEngine
 				if (graphic is Text text) sb.Append("  \"" + text.text.Replace("\n", "") + "\"");
 				if (graphic is Image image && image.sprite != null) sb.Append("  [" + image.sprite.name + "]");
 				if (graphic is Image && graphic.color != Color.white) sb.Append("  " + graphic.color);
+				if (go.transform.localScale != Vector3.one) sb.Append("  scale " + go.transform.localScale);
 				Selectable s = go.GetComponent<Selectable>();
 				if (s != null && !s.interactable) sb.Append("  (locked)");
 				sb.AppendLine();

@@ -18,12 +18,12 @@ public static class Game
 	static StringWriter output;
 
 	/// <summary>The settings, each unset when null.</summary>
-	public static void Start(string ncmbDir = null, string prefsFile = null, int width = 720, int height = 1280)
+	public static void Start(string ncmbDir = null, string prefsFile = null, int width = 720, int height = 1280, string timeOffset = null)
 	{
 		foreach (KeyValuePair<FieldInfo, object> field in initial) field.Key.SetValue(null, Fresh(field.Value));
 		Environment.SetEnvironmentVariable("NCMB_DATA_DIR", ncmbDir);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
-		Environment.SetEnvironmentVariable("TIME_OFFSET_SECONDS", null);
+		Environment.SetEnvironmentVariable("TIME_OFFSET_SECONDS", timeOffset);
 		Player.Reset();
 		output = new StringWriter();
 		Console.SetOut(output);
@@ -53,6 +53,26 @@ public static class Game
 		File.WriteAllText(Path.Combine(dir, "FortuneData.json"),
 			"[" + string.Join(",", months.Select(m => "{\"month\":" + m + ",\"fortune\":\"" + values + "\"}")) + "]");
 		return dir;
+	}
+
+	/// <summary>Starts with this month's and next month's fortunes and runs to the title.</summary>
+	public static string ToTitle(string prefsFile = null, string timeOffset = null)
+	{
+		Start(FortuneDir(Months()), prefsFile, timeOffset: timeOffset);
+		return Run("frame 10");
+	}
+
+	/// <summary>From the title, a first launch: sign 5 chosen and confirmed, on to the game scene.</summary>
+	public static string ChooseLeo()
+	{
+		return Run("call ClickEventTitleScene 1", "frame", "call SignTypeBtnEvent 5", "call CenterBtnEvent", "frame 22",
+			"tap SignMain/Canvas/DialogSet/YES_BUTTON", "frame 3");
+	}
+
+	/// <summary>The scene's object at the path below its Canvas.</summary>
+	public static GameObject Object(string path)
+	{
+		return GameObject.Find(Player.SceneName.Replace("Scene", "Main") + "/Canvas/" + path);
 	}
 
 	/// <summary>This month and next as yyyymm.</summary>
