@@ -93,6 +93,12 @@ namespace UnityEngine
 		/// <summary>Forgets every object, registration, saved value and stand-in record.</summary>
 		public static void Reset()
 		{
+			// The old objects count as destroyed, so references kept in static fields compare equal to null.
+			foreach (GameObject go in all)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			all.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();

@@ -46,10 +46,12 @@ public static class Game
 	}
 
 	/// <summary>A folder holding FortuneData rows for the given months, each value 352 for every day and sign.</summary>
-	public static string FortuneDir(params int[] months)
+	public static string FortuneDir(params int[] months) { return FortuneDir("352", months); }
+
+	public static string FortuneDir(string value, params int[] months)
 	{
 		string dir = Directory.CreateTempSubdirectory("ncmb").FullName;
-		string values = string.Join(",", Enumerable.Repeat("352", 12 * 31));
+		string values = string.Join(",", Enumerable.Repeat(value, 12 * 31));
 		File.WriteAllText(Path.Combine(dir, "FortuneData.json"),
 			"[" + string.Join(",", months.Select(m => "{\"month\":" + m + ",\"fortune\":\"" + values + "\"}")) + "]");
 		return dir;
