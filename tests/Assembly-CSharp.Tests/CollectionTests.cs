@@ -6,8 +6,6 @@ using Xunit;
 
 public class CollectionTests
 {
-	static string Cell(int page, int cell) { return "NEKOPANEL_N/nekoPage9(Clone)/CELL" + cell; }
-
 	static string Page(string shown) { return Game.Line(shown, "PAGE_TEXT").Split('"')[1]; }
 
 	[Fact]
