@@ -1,5 +1,4 @@
-// Stand-in for the video ad service: always supported and ready; Show prints that an ad plays and reports Finished, or
-// the result a test set.
+// Stand-in for the video ad service: always supported and ready; Show prints that an ad plays and reports Finished, or the result a test set.
 using System;
 
 namespace UnityEngine.Advertisements

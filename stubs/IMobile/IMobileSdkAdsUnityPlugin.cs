@@ -1,5 +1,4 @@
-// Stand-in for the i-mobile banner, pop-up and native ad SDK and its native panel component: it keeps which spots are
-// registered, started, shown and visible, and prints each show and visibility change.
+// Stand-in for the i-mobile banner, pop-up and native ad SDK and its native panel component: it keeps which spots are registered, started, shown and visible, and prints each show and visibility change.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
-// Replacement for the NCMB cloud backend: a data store in the folder named by NCMB_DATA_DIR (memory when unset).
-// Each class is a JSON array of row objects in <class>.json; callbacks come on a later frame, as a network call would.
+// Replacement for the NCMB cloud backend: a data store in the folder named by NCMB_DATA_DIR (memory when unset). Each class is a JSON array of row objects in <class>.json; callbacks come on a later frame, as a network call would.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
-// Stand-in for the Google Play billing plug-in: it answers unpaid. A purchase fails with an error unless a test's own
-// call has set the next one to succeed; consume succeeds only for an owned purchase; queryInventory lists owned purchases.
+// Stand-in for the Google Play billing plug-in: it answers unpaid. A purchase fails with an error unless a test's own call has set the next one to succeed; consume succeeds only for an owned purchase; queryInventory lists owned purchases.
 using System;
 using System.Collections.Generic;
 using System.Linq;

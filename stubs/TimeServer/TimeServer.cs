@@ -1,5 +1,4 @@
-// Replacement for the network time service that DateTimeNist asks: a loopback HTTP server answering
-// time="<microseconds since 1970, UTC>" from this machine's clock plus TIME_OFFSET_SECONDS.
+// Replacement for the network time service that DateTimeNist asks: a loopback HTTP server answering time="<microseconds since 1970, UTC>" from this machine's clock plus TIME_OFFSET_SECONDS.
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,5 +1,4 @@
-// Not Unity API: the host-facing side of the engine stand-in. The host registers scenes and resources, loads the first
-// scene, runs frames, delivers input and pause/resume, resets all state for tests and prints the screen.
+// Not Unity API: the host-facing side of the engine stand-in. The host registers scenes and resources, loads the first scene, runs frames, delivers input and pause/resume, resets all state for tests and prints the screen.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -38,10 +38,12 @@ public class ShopTests
 	[Fact]
 	public void PaidPurchasesAreConsumedIntoHearts()
 	{
+		// Back on the title a second time, the store's handlers are still registered once: one pack, one grant.
 		Game.ToTitle();
+		Game.Run("call ClickEventTitleScene 4", "frame", "call ClickEventScene 1", "frame");
 		GoogleIAB.SetNextPurchaseSucceedsForTest();
 		string shown = Game.Run("call ClickEventTitleScene 6", "tap " + Dialog + "BUY_SET/PRICE_BUTTON1", "frame 4", "screen");
-		Assert.Contains("[billing] consume heart10", shown);
+		Assert.Single(shown.Split('\n'), l => l == "[billing] consume heart10");
 		Assert.EndsWith("\"ハートを10個獲得しました。\"", Text(shown));
 		Assert.Equal(20, GlobalData.GetHeartNum());
 
