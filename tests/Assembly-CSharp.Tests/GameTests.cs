@@ -17,13 +17,13 @@ public class GameTests
 		PlayerPrefs.SetInt("firtstMessage", GlobalData.FIRSTPLAY_END);
 	}
 
-	static GameMain Main() { return GameObject.Find("GameMain").GetComponent<GameMain>(); }
+	static GameMain Script() { return GameObject.Find("GameMain").GetComponent<GameMain>(); }
 
 	static T Private<T>(string name, params object[] args)
 	{
 		BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
 		FieldInfo field = typeof(GameMain).GetField(name, flags);
-		return (T)(field != null ? field.GetValue(Main()) : typeof(GameMain).GetMethod(name, flags).Invoke(Main(), args));
+		return (T)(field != null ? field.GetValue(Script()) : typeof(GameMain).GetMethod(name, flags).Invoke(Script(), args));
 	}
 
 	static string Door(bool correct) { return (Private<int>("nowSuccess") == GameMain.HUSUMA_LEFT) == correct ? Left : Right; }
