@@ -21,9 +21,11 @@ namespace Prime31
 	public static class GoogleIABManager
 	{
 		public static event Action billingSupportedEvent;
+#pragma warning disable CS0414 // billing is always supported and queries never fail here
 		public static event Action<string> billingNotSupportedEvent;
 		public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
 		public static event Action<string> queryInventoryFailedEvent;
+#pragma warning restore CS0414
 		public static event Action<GooglePurchase> purchaseSucceededEvent;
 		public static event Action<string, int> purchaseFailedEvent;
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
