@@ -67,7 +67,8 @@ public static class Host
 		case "call":
 			MonoBehaviour main = MainScript();
 			MethodInfo method = main.GetType().GetMethod(w[1]);
-			method.Invoke(main, w.Length > 2 ? new object[] { int.Parse(w[2]) } : null);
+			if (method == null) Console.WriteLine(main.GetType().Name + " has no method " + w[1]);
+			else method.Invoke(main, w.Length > 2 ? new object[] { int.Parse(w[2]) } : null);
 			break;
 		case "tap":
 			Button button = Find(w[1])?.GetComponent<Button>();
