@@ -47,13 +47,16 @@ public static class Build
 		return script.GetNestedType(enumName, BindingFlags.Public | BindingFlags.NonPublic);
 	}
 
-	/// <summary>An array sized and ordered by an enum: each slot is made from the name of the value that indexes it.</summary>
+	/// <summary>An array sized and ordered by an enum: each slot is made from the name of the value that indexes it. A
+	/// last value named ..OBJECT_MAX only counts the slots.</summary>
 	public static GameObject[] Slots(Type enumType, Func<string, GameObject> make)
 	{
 		Array values = Enum.GetValues(enumType);
-		GameObject[] slots = new GameObject[Convert.ToInt32(values.GetValue(values.Length - 1)) + 1];
+		object last = values.GetValue(values.Length - 1);
+		bool counted = Enum.GetName(enumType, last).EndsWith("OBJECT_MAX");
+		GameObject[] slots = new GameObject[Convert.ToInt32(last) + (counted ? 0 : 1)];
 		foreach (object v in values)
-			if (slots[Convert.ToInt32(v)] == null) slots[Convert.ToInt32(v)] = make(Enum.GetName(enumType, v));
+			if (Convert.ToInt32(v) < slots.Length && slots[Convert.ToInt32(v)] == null) slots[Convert.ToInt32(v)] = make(Enum.GetName(enumType, v));
 		return slots;
 	}
 
@@ -77,9 +80,8 @@ public static class Build
 			if (name.StartsWith("TEXT")) return Txt(name, set);
 			if (name.EndsWith("BUTTON")) return Btn(name, set);
 			if (name == "FONT_SPRITE") return FontSprite(set);
-			return name == "DIALOG_OBJECT_MAX" ? null : Img(name, set);
+			return Img(name, set);
 		});
-		Array.Resize(ref box.m_dialogObject, (int)DialogBox.DialogObjectType.DIALOG_OBJECT_MAX);
 		GameObject buySet = box.m_dialogObject[(int)DialogBox.DialogObjectType.BUY_SET];
 		box.m_buyWindowObject = Slots(typeof(DialogBox.BuyWindowObject), name =>
 		{

@@ -29,11 +29,9 @@ public static class FortuneScene
 			case "TOMORROW_BUTTON": return Btn(name, canvas, 0, 0, () => main.ClickEventScene(31));
 			case "TWITTER_BUTTON": return Btn(name, set, 0, -200, () => main.ClickEventScene(32));
 			case "FORTUNE_SET": return set;
-			case "OBJECT_MAX": return null;
 			}
 			return Txt(name, set, 0, 60 - 80 * row++, "-");
 		});
-		Array.Resize(ref main.m_gameMainObject, main.m_gameMainObject.Length - 1);
 		main.m_starObject = Enumerable.Range(0, 15).Select(i => Img("STAR" + (i + 1), set, -160 + 80 * (i % 5), 60 - 80 * (i / 5))).ToArray();
 		main.m_signSprite = Enumerable.Range(1, 12).Select(i => new Sprite { name = "sign_" + GlobalData.GetSignTypeNameEng(i).ToLowerInvariant() + "_big" }).ToArray();
 		main.m_faceSprite = Enumerable.Range(0, 5).Select(i => new Sprite { name = "face" + i }).ToArray();

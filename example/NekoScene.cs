@@ -26,13 +26,11 @@ public static class NekoScene
 			case "NEKOZOOM_SET": return zoom;
 			case "NEKOZOOM_STATE": return Cell(name, zoom);
 			case "NEKOZOOM_CLOSE": return Btn(name, zoom, 250, 300, () => main.ClickEventScene(54));
-			case "OBJECT_MAX": return null;
 			}
 			GameObject panel = Make(name, canvas);
 			panel.AddComponent<NekoScroll>();
 			return panel;
 		});
-		Array.Resize(ref main.m_gameMainObject, main.m_gameMainObject.Length - 1);
 		Btn("RETURN_BUTTON", canvas, -280, 560, () => main.ClickEventScene(1));
 		Btn("RARE_LEFT_BUTTON", canvas, -200, 480, () => main.ClickEventScene(2));
 		Btn("RARE_RIGHT_BUTTON", canvas, 200, 480, () => main.ClickEventScene(3));

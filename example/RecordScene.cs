@@ -24,12 +24,10 @@ public static class RecordScene
 			case "DAILY_BUTTON": return Btn(name, canvas, 0, 0, () => main.ClickEventScene(21));
 			case "OTHER_BUTTON": return Btn(name, canvas, 0, 0, () => main.ClickEventScene(22));
 			case "LABEL_TEXT": return Txt(name, canvas, 0, 500);
-			case "OBJECT_MAX": return null;
 			}
 			if (name.EndsWith("_SET")) return Img(name, canvas);
 			return null;
 		});
-		Array.Resize(ref main.m_gameMainObject, main.m_gameMainObject.Length - 1);
 		GameObject other = main.m_gameMainObject[2];
 		for (int i = 7; i < main.m_gameMainObject.Length; i++)
 			main.m_gameMainObject[i] = Txt(Enum.GetName(Nested(typeof(RecordMain), "RecordMainObjectType"), i), other, 0, -60 * row++);
@@ -45,8 +43,7 @@ public static class RecordScene
 	{
 		GameObject row = Make(name, parent);
 		row.AddComponent<RecordPanel>().m_panelObject = Slots(Nested(typeof(RecordPanel), "PanelObjectType"), part =>
-			part == "OBJECT_MAX" ? null : part.EndsWith("TEXT") ? Txt(part, row, part.StartsWith("LEFT") ? -196 : 59) : Img(part, row));
-		Array.Resize(ref row.GetComponent<RecordPanel>().m_panelObject, 5);
+			part.EndsWith("TEXT") ? Txt(part, row, part.StartsWith("LEFT") ? -196 : 59) : Img(part, row));
 		return row;
 	}
 }

@@ -23,11 +23,9 @@ public static class SignScene
 			case "SIGN_NAME": return Txt(name, set, 0, 420);
 			case "SIGN_TEXT": return Txt(name, set, 0, -420);
 			case "SIGN_SET": return set;
-			case "OBJECT_MAX": return null;
 			}
 			return Img(name, set);
 		});
-		Array.Resize(ref main.m_signObject, main.m_signObject.Length - 1);
 		main.m_signButton = new GameObject[12];
 		main.m_signSprite = new Sprite[12];
 		for (int i = 0; i < 12; i++)
