@@ -85,6 +85,9 @@ public class FortuneMain : MonoBehaviour
 
     private bool _readFortuneFlag;
 
+    // The share button's place in the scene, where a read day puts it back.
+    private Vector3 twitterButtonPosition;
+
     //定数.
     private readonly Vector3 DEFAULT_MODEBUTTON_POSITION = new Vector3(295.0f, 430.0f, 0.0f);
     /// <summary>
@@ -116,6 +119,7 @@ public class FortuneMain : MonoBehaviour
         // Sign types are 1-based while the sprite array is 0-based; a type of 0 would index -1.
         m_gameMainObject[(int)FortuneMainObjectType.SIGN_SPRITE].GetComponent<Image>().sprite = m_signSprite[type - 1];
         m_gameMainObject[(int)FortuneMainObjectType.SIGN_TEXT].GetComponent<Text>().text = GlobalData.GetSignTypeName(type);
+        twitterButtonPosition = m_gameMainObject[(int)FortuneMainObjectType.TWITTER_BUTTON].transform.localPosition;
         // Sets up the buttons, stars and share text before the check date is saved below.
         SetDailyFortune(FortuneMode.TODAY);
 
@@ -380,6 +384,7 @@ public class FortuneMain : MonoBehaviour
             }
 
             m_gameMainObject[(int)FortuneMainObjectType.FACE_SPRITE].GetComponent<Image>().sprite = m_faceSprite[tFaceIndex];
+            m_gameMainObject[(int)FortuneMainObjectType.FACE_SPRITE].SetActive(true);
             //Twitter用のテキストを作る.
 
             //そのままだと置換がうまくいかないのでいくつかに区切って結合して行く.
@@ -389,6 +394,7 @@ public class FortuneMain : MonoBehaviour
             twitterMessage = GlobalData.ReplaceString(TWITTER_BASE_MESSAGE, dString);
 
             //占いの評価はTwitterボタンも表示.
+            m_gameMainObject[(int)FortuneMainObjectType.TWITTER_BUTTON].transform.localPosition = twitterButtonPosition;
             m_gameMainObject[(int)FortuneMainObjectType.TWITTER_BUTTON].SetActive(true);
 		}
 

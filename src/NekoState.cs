@@ -28,6 +28,7 @@ public class NekoState : MonoBehaviour {
 			// Shown when the count is above zero or the debug flag is set; otherwise a black
 			// silhouette that cannot be tapped.
 			if(nk.GetNekoNum() >0 || GlobalData.debugNekoKageView){
+				m_nekoObject[(int)NekoObjectType.NEKO_IMG].GetComponent<Image>().color = Color.white;
 				m_nekoObject[(int)NekoObjectType.NAME_TEXT].GetComponent<Text>().text = nk.GetNekoName();
 				m_nekoObject[(int)NekoObjectType.DATE_TEXT].GetComponent<Text>().text = nk.GetFirstDateString();
 				m_nekoObject[(int)NekoObjectType.NUM_TEXT].GetComponent<Text>().text = nk.GetNekoNum().ToString("N0") + "回";
@@ -38,8 +39,8 @@ public class NekoState : MonoBehaviour {
 				
 			}		
 			else{
-				// Only this branch sets the color, and no branch sets it back, so a reused cell
-				// stays black.
+				// The seen branch sets the color back to white, so a reused cell does not stay
+				// black.
 				m_nekoObject[(int)NekoObjectType.NEKO_IMG].GetComponent<Image>().color = Color.black;	//--暗転用に黒で塗る
 				m_nekoObject[(int)NekoObjectType.DATE_TEXT].GetComponent<Text>().text = "？？？";
 				

@@ -149,9 +149,9 @@ public class RecordMain : MonoBehaviour
         for (int i = 0; i < historyArr.Length; i++)
         {
             float height = -42 * i;
-            // General label from index 3 on, e.g. i = 3 gives "4回前"; indexes 0 to 2 are replaced
+            // General label from index 3 on, e.g. i = 3 gives "3回前"; indexes 0 to 2 are replaced
             // below.
-            string rText = ( i + 1).ToString() + "回前";
+            string rText = i.ToString() + "回前";
             if( i == 0)
             {
                 rText = "今回";

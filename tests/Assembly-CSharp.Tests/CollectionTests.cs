@@ -26,6 +26,11 @@ public class CollectionTests
 		Assert.EndsWith("\"？？？\"", Game.Line(shown, "CELL2/DATE_TEXT"));
 		Assert.EndsWith("(locked)", Game.Line(shown, "CELL2"));
 		Assert.Contains("CELL2 is locked", Game.Run("tap NekoMain/Canvas/NEKOPANEL_N/nekoPage9(Clone)/CELL2"));
+		// The same cell shown again once its cat is caught loses the black.
+		NekoState cell2 = GameObject.Find("NekoMain/Canvas/NEKOPANEL_N/nekoPage9(Clone)/CELL2").GetComponent<NekoState>();
+		GlobalData.AddGettingCat(cell2.GetNekoId());
+		cell2.SetStateData(cell2.GetNekoId());
+		Assert.DoesNotContain("RGBA", Game.Line(Game.Run("screen"), "CELL2/NEKO_IMG"));
 
 		foreach (string rarity in new[] { "幻", "珍", "特", "上" })
 			Assert.EndsWith("\"" + rarity + "\"", Game.Line(Game.Run("call ClickEventScene 2", "screen"), "RARITY_TEXT"));
@@ -65,7 +70,7 @@ public class CollectionTests
 		string shown = Game.Run("call ClickEventTitleScene 4", "frame", "screen");
 		Assert.EndsWith("\"過去20ゲームの成績\"", Game.Line(shown, "LABEL_TEXT"));
 		string[] labels = Enumerable.Range(1, 5).Select(i => Game.Line(shown, "HISTORY" + i + "/LEFT_TEXT").Split('"')[1]).ToArray();
-		Assert.Equal(new[] { "今回", "前回", "前々回", "4回前", "5回前" }, labels);
+		Assert.Equal(new[] { "今回", "前回", "前々回", "3回前", "4回前" }, labels);
 		string[] results = Enumerable.Range(1, 5).Select(i => Game.Line(shown, "HISTORY" + i + "/BASE_TEXT").Split('"')[1]).ToArray();
 		Assert.Equal(new[] { "二重ね", "Lose(4連敗)", "Lose", "Lose", "Lose" }, results);
 		Assert.Contains("[daily_button]", Game.Line(shown, "DAILY_BUTTON"));
@@ -111,12 +116,18 @@ public class CollectionTests
 		Assert.Contains("≪しし座≫", shown);
 		Assert.Contains("恋愛運：★★★\n仕事運：★★★★★\n金銭運：★★\n", shown);
 
+		// Tomorrow unread hides the face and the share button; today, read, brings both back.
+		GlobalData.SetFoTodayReadFlag(1, false);
 		DateTime tomorrow = DateTime.Now.AddDays(1);
 		shown = Game.Run("call ClickEventScene 31", "screen");
 		Assert.EndsWith("\"あなたの" + tomorrow.Month + "月" + tomorrow.Day + "日の運勢\"", Game.Line(shown, "DAY_TEXT"));
 		Assert.Contains("[today_button]", Game.Line(shown, "TODAY_BUTTON"));
+		Assert.Equal("", Game.Line(shown, "FACE_SPRITE"));
+		Assert.Equal("", Game.Line(shown, "TWITTER_BUTTON"));
 		shown = Game.Run("call ClickEventScene 30", "screen");
 		Assert.Equal("", Game.Line(shown, "TODAY_BUTTON"));
+		Assert.Contains("[face3]", Game.Line(shown, "FACE_SPRITE"));
+		Assert.Contains("at (0, -200)", Game.Line(shown, "TWITTER_BUTTON"));
 		Assert.Contains("view 2 YOUR_ANDROID_MEDIUM_SPOT_ID hidden", Game.Run("call ClickEventScene 1"));
 	}
 
