@@ -235,6 +235,7 @@ public class DialogBox : MonoBehaviour {
 			// Objects from CLOSE_BUTTON onward are also moved 1000 to the right. The font sprite
 			// is never deactivated here, so moving it off-screen is what hides it.
 			if(i>=(int)DialogObjectType.CLOSE_BUTTON)m_dialogObject[i].transform.localPosition = new Vector3(1000f,0f,0f);
+			m_dialogObject[i].transform.localScale = new Vector3(1,1,1);
 		}
 		SetDefaultText1();	//フォントを元に戻す
 		SetDefaultText2();

@@ -83,7 +83,12 @@ public class GameTests
 		Assert.True(GlobalData.GetGmCoin() > 0);
 
 		Game.Run("call ClickEventScene 2", "frame");
+		// A flattened error window, once closed, leaves the reward windows their full height.
+		DialogBox box = Game.Object("DialogSet").GetComponent<DialogBox>();
+		box.SetDialogMessage(DialogBox.DialogType.UNITYADS_ERROR);
+		box.CloseDialog();
 		shown = Game.Run(Door(false), "frame 20", "screen");
+		Assert.EndsWith("[window2]", Game.Line(shown, "DialogSet/WINDOW2"));
 		Assert.Equal("一重ね！", Glyphs(shown, "CORR_FONT"));
 		Assert.Contains("[sound] neko-incorrect", shown);
 		Assert.Contains(Game.Line(shown, "SUCCESS_MES").Split('"')[1], CommonData.WinMessage.Skip(10).Take(10));
