@@ -31,13 +31,13 @@ public class DateTimeNist
             {
 
                 // サーバーからの応答を受信するためのHttpWebResponse
-                HttpWebResponse res = (HttpWebResponse)req.GetResponse();
+                using HttpWebResponse res = (HttpWebResponse)req.GetResponse();
 
                 // サーバーからの応答が 200 'OK' ならば
                 if (res.StatusCode == HttpStatusCode.OK)
                 {
                     // 応答ストリームの取得
-                    StreamReader resST = new StreamReader(res.GetResponseStream());
+                    using StreamReader resST = new StreamReader(res.GetResponseStream());
                     // 応答ストリームから応答を文字列に取得する
                     string svrResHTML = resST.ReadToEnd();
 
@@ -74,6 +74,11 @@ public class DateTimeNist
                 {
                     Debug.Log("errres.ResponseUri" + webEx.Message);
                 }
+            }
+            // time属性が無い応答は、時刻が取れなかったものとして扱う
+            catch (FormatException formatEx)
+            {
+                Debug.Log("errres.ResponseUri" + formatEx.Message);
             }
             return utcTime;
         }

@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -205,5 +209,19 @@ public class TitleTests
 		Environment.SetEnvironmentVariable("TIME_OFFSET_SECONDS", "310");
 		Assert.False(GlobalData.CheckSystemNTCTime());
 		Assert.False(GlobalData.GetSystemTimeErrorFlag());
+
+		// A page without the time attribute counts as no network time, which passes.
+		TcpListener page = new TcpListener(IPAddress.Loopback, 0);
+		page.Start();
+		Task.Run(() =>
+		{
+			using TcpClient client = page.AcceptTcpClient();
+			using NetworkStream stream = client.GetStream();
+			stream.Read(new byte[4096]);
+			stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 7\r\nConnection: close\r\n\r\n<html/>"));
+		});
+		DateTimeNist.Url = "http://127.0.0.1:" + ((IPEndPoint)page.LocalEndpoint).Port + "/";
+		Assert.True(GlobalData.CheckSystemNTCTime());
+		page.Stop();
 	}
 }
