@@ -530,11 +530,10 @@ public class GlobalData : MonoBehaviour
       UnityEngine.Debug.Log((object) "初期化処理");
       GlobalData.FirstInitMethod();
     }
-    // Fortunes are set before InitGameData, which reads the sign type; SettingFortune uses
-    // whatever SignType is in memory at this point.
-    GlobalData.SettingFortune();
+    // Fortunes are set after InitGameData, which reads the sign type that SettingFortune uses.
     GlobalData.systemTimeErrorFlag = false;
     GlobalData.InitGameData();
+    GlobalData.SettingFortune();
     GlobalData.debugHusumaState = 3;
     GlobalData.debugNekoLotteryView = false;
     GlobalData.debugNekoKageView = false;
@@ -611,8 +610,8 @@ public class GlobalData : MonoBehaviour
   public static void DeleteAllData()
   {
     GlobalData.FirstInitMethod();
-    GlobalData.SettingFortune();
     GlobalData.InitGameData();
+    GlobalData.SettingFortune();
   }
 
   public static void SetSaveSoundFlag(bool n)
@@ -1629,7 +1628,7 @@ public class GlobalData : MonoBehaviour
       return;
     int[] numArray = new int[length];
     string[] strArray = new string[length];
-    string str = savedGettingCatThisTime;
+    string str = "";
     for (int index = 0; index < length; ++index)
     {
       if (index < stringToArrayInt.Length)

@@ -48,14 +48,19 @@ public class StartTests
 	public void FirstLaunchDefaultsAreWrittenOnce()
 	{
 		string prefs = Path.Combine(Directory.CreateTempSubdirectory("prefs").FullName, "prefs.json");
-		Game.Start(Game.FortuneDir(Game.Months()), prefs);
+		// The first sign's values differ from the others'.
+		string signs = Game.FortuneDir("111," + string.Join(",", Enumerable.Repeat("352", 11)), Game.Months());
+		Game.Start(signs, prefs);
 		Game.Run("frame 10");
 		Assert.Equal(10, PlayerPrefs.GetInt("heartNum"));
 		GlobalData.SetSaveSignType(5);
 		GlobalData.SetSaveGmCoin(120f);
 
-		Game.Start(Game.FortuneDir(Game.Months()), prefs);
-		Game.Run("frame 10");
+		// The saved sign's fortune is read from the start on, not the first sign's.
+		Game.Start(signs, prefs);
+		string shown = Game.Run("frame 10");
+		Assert.Contains("fo_Fortune(TODAY)3,5,2", shown);
+		Assert.DoesNotContain("fo_Fortune(TODAY)1,1,1", shown);
 		Assert.Equal(5, GlobalData.GetSignType());
 		Assert.Equal(120f, GlobalData.GetGmCoin());
 	}
