@@ -209,11 +209,10 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static string ReplaceString(string str, string[] arr)
   {
-    string str1 = str;
     string[] strArray = new string[6]{ "<A>", "<B>", "<C>", "<D>", "<E>", "<F>" };
     for (int index = 0; index < arr.Length; ++index)
-      str1 = str1.Replace(strArray[index], arr[index]);
-    return str1;
+      str = str.Replace(strArray[index], arr[index]);
+    return str;
   }
 
   public static string ArrayIntToString(int[] arr)
@@ -317,9 +316,7 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static float RoundToFloatString(float num)
   {
-    float f = (float) Mathf.RoundToInt(num * 100f);
-    float num1 = f / 100f;
-    return num1;
+    return Mathf.RoundToInt(num * 100f) / 100f;
   }
 
   public static string DrawHigherString(float higher)
@@ -346,13 +343,13 @@ public class GlobalData : MonoBehaviour
     string[] strArray = new string[2]{ "iPhone4", "iphone4" };
     string deviceName = SystemInfo.deviceName;
     GlobalData._deviceName = deviceName;
-    UnityEngine.Debug.Log((object) ("GlobalData.CheckDeviceType() device:" + deviceName));
+    UnityEngine.Debug.Log("GlobalData.CheckDeviceType() device:" + deviceName);
     foreach (string str in strArray)
     {
-      UnityEngine.Debug.Log((object) ("GlobalData.CheckDeviceType() foreach " + str + ", " + deviceName));
+      UnityEngine.Debug.Log("GlobalData.CheckDeviceType() foreach " + str + ", " + deviceName);
       if (deviceName.IndexOf(str) > -1)
       {
-        UnityEngine.Debug.Log((object) "GlobalData.CheckDeviceType()  false");
+        UnityEngine.Debug.Log("GlobalData.CheckDeviceType()  false");
         return false;
       }
     }
@@ -527,7 +524,7 @@ public class GlobalData : MonoBehaviour
     // first.
     if (GlobalData.GetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_INITFLAG, 0) == 0)
     {
-      UnityEngine.Debug.Log((object) "初期化処理");
+      UnityEngine.Debug.Log("初期化処理");
       GlobalData.FirstInitMethod();
     }
     // Fortunes are set after InitGameData, which reads the sign type that SettingFortune uses.
@@ -719,7 +716,7 @@ public class GlobalData : MonoBehaviour
   public static void AddGmHigher(float b)
   {
     GlobalData.gm_Higher += b;
-    if ((double) GlobalData.gm_Higher > 9999999.0)
+    if (GlobalData.gm_Higher > 9999999.0)
       GlobalData.gm_Higher = 9999999f;
     GlobalData.SetSaveGmHigher(GlobalData.gm_Higher);
   }
@@ -741,7 +738,7 @@ public class GlobalData : MonoBehaviour
   public static void AddGmCoin(float b)
   {
     GlobalData.gm_Coin += b;
-    if ((double) GlobalData.gm_Coin >= 999999999.0)
+    if (GlobalData.gm_Coin >= 999999999.0)
       GlobalData.gm_Coin = 1E+09f;
     GlobalData.SetSaveGmCoin(GlobalData.gm_Coin);
   }
@@ -767,7 +764,7 @@ public class GlobalData : MonoBehaviour
   public static void AddTotalHigher(float i)
   {
     GlobalData.totalHigher = GlobalData.GetTotalHigher() + i;
-    if ((double) GlobalData.totalHigher > 9999999.0)
+    if (GlobalData.totalHigher > 9999999.0)
       GlobalData.totalHigher = 9999999f;
     GlobalData.SetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_TOTAL_HIGHER, GlobalData.totalHigher);
   }
@@ -783,13 +780,13 @@ public class GlobalData : MonoBehaviour
   public static void AddTotalCoin(float i)
   {
     GlobalData.totalCoin = GlobalData.GetTotalCoin();
-    UnityEngine.Debug.Log((object) ("totalCoin(before1):" + (object) GlobalData.GetTotalCoin()));
-    UnityEngine.Debug.Log((object) ("totalCoin(before2):" + (object) (GlobalData.GetTotalCoin() + i)));
+    UnityEngine.Debug.Log("totalCoin(before1):" + GlobalData.GetTotalCoin());
+    UnityEngine.Debug.Log("totalCoin(before2):" + (GlobalData.GetTotalCoin() + i));
     if (GlobalData.GetTotalCoin() + i >= 1E+09f)
       GlobalData.totalCoin = 1E+09f;
     else
       GlobalData.totalCoin = GlobalData.GetTotalCoin() + i;
-    UnityEngine.Debug.Log((object) ("totalCoin(after):" + (object) GlobalData.totalCoin));
+    UnityEngine.Debug.Log("totalCoin(after):" + GlobalData.totalCoin);
     GlobalData.SetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_TOTAL_COIN, GlobalData.totalCoin);
   }
 
@@ -919,7 +916,7 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static void InitDailyWin()
   {
-    UnityEngine.Debug.Log((object) "InitDailyWin()");
+    UnityEngine.Debug.Log("InitDailyWin()");
     GlobalData.dailyWinArr = new int[20];
     GlobalData.dailyWinNumArr = new int[20];
     for (int index = 0; index < 20; ++index)
@@ -933,8 +930,7 @@ public class GlobalData : MonoBehaviour
 
   private static void SetSaveDailyWinDate(DateTime time)
   {
-    string str = GlobalData.EncodeDateString(time);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_DAILY_WIN_DATE, str);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_DAILY_WIN_DATE, GlobalData.EncodeDateString(time));
   }
 
   private static DateTime GetSaveDailyWinDate()
@@ -1124,8 +1120,7 @@ public class GlobalData : MonoBehaviour
 
   public static void SetSaveCompRecoveryTime(DateTime time)
   {
-    string str = GlobalData.EncodeDateString(time);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_COMPRECOVERYTIME, str);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_COMPRECOVERYTIME, GlobalData.EncodeDateString(time));
   }
 
   public static DateTime GetSaveCompRecoveryTime()
@@ -1138,8 +1133,7 @@ public class GlobalData : MonoBehaviour
 
   public static void SetSaveLastRecoveryTime(DateTime time)
   {
-    string str = GlobalData.EncodeDateString(time);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_LASTRECOVERYTIME, str);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_LASTRECOVERYTIME, GlobalData.EncodeDateString(time));
   }
 
   public static DateTime GetSaveLastRecoveryTime()
@@ -1181,7 +1175,7 @@ public class GlobalData : MonoBehaviour
       return false;
     DateTime dateTime1 = GlobalData.GetNowTimeDateTime();
     DateTime dailyWinDate = GlobalData.GetSaveDailyWinDate();
-    UnityEngine.Debug.Log((object) ("UpdateDailyWin()  " + dailyWinDate.ToString() + " ***  " + dateTime1.ToString()));
+    UnityEngine.Debug.Log("UpdateDailyWin()  " + dailyWinDate.ToString() + " ***  " + dateTime1.ToString());
     if (dateTime1.Year == dailyWinDate.Year && dateTime1.Month == dailyWinDate.Month && dateTime1.Day == dailyWinDate.Day)
       return false;
     GlobalData.InitDailyWin();
@@ -1247,11 +1241,11 @@ public class GlobalData : MonoBehaviour
   public static bool CheckMaxHigher(float higher)
   {
     float saveMaxHigher = GlobalData.GetSaveMaxHigher();
-    if ((double) saveMaxHigher < (double) higher)
+    if (saveMaxHigher < higher)
       GlobalData.SetSaveMaxHigher(higher);
     float num1 = GlobalData.RoundToFloatString(saveMaxHigher);
     float num2 = GlobalData.RoundToFloatString(higher);
-    if ((double) num1 < (double) num2)
+    if (num1 < num2)
       return true;
     return false;
   }
@@ -1263,7 +1257,7 @@ public class GlobalData : MonoBehaviour
   public static bool CheckMaxCoin(float coin)
   {
     float saveMaxCoin = GlobalData.GetSaveMaxCoin();
-    if ((double) saveMaxCoin < (double) coin)
+    if (saveMaxCoin < coin)
       GlobalData.SetSaveMaxCoin(coin);
     int num1 = GlobalData.ChangeRoundToInt(saveMaxCoin);
     int num2 = GlobalData.ChangeRoundToInt(coin);
@@ -1520,7 +1514,7 @@ public class GlobalData : MonoBehaviour
       GlobalData.fo_Fortune[0, 0] = numArray[0];
       GlobalData.fo_Fortune[0, 1] = numArray[1];
       GlobalData.fo_Fortune[0, 2] = numArray[2];
-      UnityEngine.Debug.Log((object) ("fo_Fortune(TODAY)" + (object) numArray[0] + "," + (object) numArray[1] + "," + (object) numArray[2]));
+      UnityEngine.Debug.Log("fo_Fortune(TODAY)" + numArray[0] + "," + numArray[1] + "," + numArray[2]);
     }
     else
       return;
@@ -1538,7 +1532,7 @@ public class GlobalData : MonoBehaviour
     GlobalData.fo_Fortune[1, 0] = numArray1[0];
     GlobalData.fo_Fortune[1, 1] = numArray1[1];
     GlobalData.fo_Fortune[1, 2] = numArray1[2];
-    UnityEngine.Debug.Log((object) ("fo_Fortune(TOMORROW)" + (object) numArray1[0] + "," + (object) numArray1[1] + "," + (object) numArray1[2]));
+    UnityEngine.Debug.Log("fo_Fortune(TOMORROW)" + numArray1[0] + "," + numArray1[1] + "," + numArray1[2]);
   }
 
   /// <summary>
@@ -1550,8 +1544,7 @@ public class GlobalData : MonoBehaviour
     string[] strArray = new string[1]{ "0" };
     if (fo.IndexOf(month.ToString()) == -1)
       return strArray;
-    string str = fo.Split('=')[1];
-    return GlobalData.StringToArrayString(str);
+    return GlobalData.StringToArrayString(fo.Split('=')[1]);
   }
 
   /// <summary>
@@ -1940,7 +1933,7 @@ public class GlobalData : MonoBehaviour
         ++num1;
       }
     }
-    GlobalData.debugText = GlobalData.debugText + "\n所持済抽選(" + (object) num1 + ")：";
+    GlobalData.debugText = GlobalData.debugText + "\n所持済抽選(" + num1 + ")：";
     if (num1 >= 32)
       num1 = 32;
     int num2 = 0;
@@ -1953,7 +1946,7 @@ public class GlobalData : MonoBehaviour
       if (index1 < num1)
       {
         int random = GlobalData.GetRandom(nekoAlreadyBrobMax);
-        GlobalData.debugText = GlobalData.debugText + "\n" + (object) nekoAlreadyProb[num1 - 1, index2] + "/" + (object) nekoAlreadyBrobMax + "(" + random.ToString() + ") ";
+        GlobalData.debugText = GlobalData.debugText + "\n" + nekoAlreadyProb[num1 - 1, index2] + "/" + nekoAlreadyBrobMax + "(" + random.ToString() + ") ";
         // The first debugNekoGetNum draws always hit.
         if (index1 < GlobalData.debugNekoGetNum)
           random = 0;
@@ -2047,7 +2040,7 @@ public class GlobalData : MonoBehaviour
   public static void SendTwitter(string argMessage, string argUrl, string argTexture)
   {
     string message = argMessage + "\n\nダウンロードはコチラから！\nhttp://goo.gl/LKeEu1";
-    PostTwitterAndroid.TwitterShareStart(message, argUrl, (string) null);
+    PostTwitterAndroid.TwitterShareStart(message, argUrl, null);
   }
 
   /// <summary>
@@ -2116,8 +2109,7 @@ public class GlobalData : MonoBehaviour
         flag = false;
       }
     }
-    string str2 = GlobalData.ArrayStringToString(saveUnityAdsPlayTime2);
-    GlobalData.SetSaveUnityAdsPlayTime(str2);
+    GlobalData.SetSaveUnityAdsPlayTime(GlobalData.ArrayStringToString(saveUnityAdsPlayTime2));
   }
 
   /// <summary>
@@ -2127,19 +2119,17 @@ public class GlobalData : MonoBehaviour
   private static string[] CleanUnityAdsMoviePlayTime(DateTime now)
   {
     string[] saveUnityAdsPlayTime2 = GlobalData.GetSaveUnityAdsPlayTime2();
-    long num = now.Ticks;
     for (int index = 0; index < saveUnityAdsPlayTime2.Length; ++index)
     {
       if (saveUnityAdsPlayTime2[index].CompareTo("0") != 0 && GlobalData.systemTimeErrorFlag)
       {
         long ticks = GlobalData.DecodeDateString(saveUnityAdsPlayTime2[index]).Ticks;
-        long num1 = (num - ticks) / GlobalData.LONG_CULC_TIMER;
+        long num1 = (now.Ticks - ticks) / GlobalData.LONG_CULC_TIMER;
         if (num1 > GlobalData.UNITYADS_RECOVER_TIME)
           saveUnityAdsPlayTime2[index] = "0";
       }
     }
-    string str = GlobalData.ArrayStringToString(saveUnityAdsPlayTime2);
-    GlobalData.SetSaveUnityAdsPlayTime(str);
+    GlobalData.SetSaveUnityAdsPlayTime(GlobalData.ArrayStringToString(saveUnityAdsPlayTime2));
     return saveUnityAdsPlayTime2;
   }
 
@@ -2150,14 +2140,13 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static long GetUnityAdsMovieNextPlayTime(DateTime now)
   {
-    long ticks = now.Ticks;
     string[] saveUnityAdsPlayTime2 = GlobalData.GetSaveUnityAdsPlayTime2();
     long num1 = GlobalData.UNITYADS_RECOVER_TIME;
     for (int index = 0; index < saveUnityAdsPlayTime2.Length; ++index)
     {
       if (saveUnityAdsPlayTime2[index].CompareTo("0") != 0)
       {
-        long num2 = (ticks - GlobalData.DecodeDateString(saveUnityAdsPlayTime2[index]).Ticks) / GlobalData.LONG_CULC_TIMER;
+        long num2 = (now.Ticks - GlobalData.DecodeDateString(saveUnityAdsPlayTime2[index]).Ticks) / GlobalData.LONG_CULC_TIMER;
         if (!GlobalData.systemTimeErrorFlag)
           num2 = 0L;
         if (num1 > GlobalData.UNITYADS_RECOVER_TIME - num2)
@@ -2205,8 +2194,7 @@ public class GlobalData : MonoBehaviour
 
   public static DateTime GetNTCTime()
   {
-    DateTime time = DateTimeNist.Now;
-    return time;
+    return DateTimeNist.Now;
   }
 
   /// <summary>
@@ -2257,10 +2245,10 @@ public class GlobalData : MonoBehaviour
     GlobalData.SetSystemNtcCheckFlag(true);
     string b = GlobalData.GetSceneName(GlobalData.GetNowSceneNumber()).Replace("Scene", "Main");
     GameObject gameObject = GameObject.Find(b);
-    if (!((UnityEngine.Object) gameObject != (UnityEngine.Object) null))
+    if (gameObject == null)
       return;
-    UnityEngine.Debug.Log((object) (b + " notnull"));
-    gameObject.SendMessage("MoveScene", (object) GlobalData.GD_SCENE_NUMBER.TITLESCENE);
+    UnityEngine.Debug.Log(b + " notnull");
+    gameObject.SendMessage("MoveScene", GlobalData.GD_SCENE_NUMBER.TITLESCENE);
   }
 
   public enum SIGN_TYPE
