@@ -365,8 +365,8 @@ public class GlobalData : MonoBehaviour
     string[] strArray = new string[10]{ "〇", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
     while (true)
     {
-      int num1 = num % 10;
-      str = string.Empty + strArray[num1] + str;
+      int digit = num % 10;
+      str = string.Empty + strArray[digit] + str;
       num /= 10;
       if (num == 0)
         break;
@@ -882,9 +882,9 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static void SetSaveDailyWin()
   {
-    string str1 = GlobalData.ArrayIntToString(GlobalData.dailyWinArr);
-    string str2 = GlobalData.ArrayIntToString(GlobalData.dailyWinNumArr);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_DAILY_WIN, str1 + "=" + str2);
+    string wins = GlobalData.ArrayIntToString(GlobalData.dailyWinArr);
+    string counts = GlobalData.ArrayIntToString(GlobalData.dailyWinNumArr);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_DAILY_WIN, wins + "=" + counts);
   }
 
   public static string GetSaveDailyWin()
@@ -1036,15 +1036,15 @@ public class GlobalData : MonoBehaviour
     }
     else
     {
-      int num1 = add * -1;
+      int spent = add * -1;
       // At most 10 hearts' worth of time (1800 s) is added per call.
-      if (num1 > 10)
-        num1 = 10;
-      long num2 = GlobalData.HEART_RECOVER_TIME * (long) num1;
+      if (spent > 10)
+        spent = 10;
+      long seconds = GlobalData.HEART_RECOVER_TIME * (long) spent;
       DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
       if (nowTimeDateTime.Ticks > recoveryTime.Ticks)
         recoveryTime = nowTimeDateTime;
-      DateTime time = new DateTime(recoveryTime.Ticks + num2 * GlobalData.LONG_CULC_TIMER);
+      DateTime time = new DateTime(recoveryTime.Ticks + seconds * GlobalData.LONG_CULC_TIMER);
       if (time < nowTimeDateTime)
         time = nowTimeDateTime;
       GlobalData.SetSaveCompRecoveryTime(time);
@@ -1062,30 +1062,30 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static void ReloadRecoveryTime()
   {
-    DateTime dateTime = GlobalData.GetNowTimeDateTime();
+    DateTime now = GlobalData.GetNowTimeDateTime();
     DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
-    long num1 = (recoveryTime.Ticks - dateTime.Ticks) / GlobalData.LONG_CULC_TIMER;
+    long secondsLeft = (recoveryTime.Ticks - now.Ticks) / GlobalData.LONG_CULC_TIMER;
     // Counts of 10 or more, from purchases or ads, are never lowered by the refill timer.
     if (GlobalData.heartNum >= 10)
-      num1 = 0L;
-    if (num1 <= 0L)
+      secondsLeft = 0L;
+    if (secondsLeft <= 0L)
     {
       if (GlobalData.heartNum < 10)
         GlobalData.heartNum = 10;
       GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_HEARTNUM, GlobalData.heartNum);
-      GlobalData.SetSaveCompRecoveryTime(dateTime);
+      GlobalData.SetSaveCompRecoveryTime(now);
     }
     else
     {
-      int num2 = (int) (num1 / GlobalData.HEART_RECOVER_TIME);
-      if (num1 % GlobalData.HEART_RECOVER_TIME > 0L)
-        ++num2;
-      GlobalData.heartNum = 10 - num2;
+      int heartsShort = (int) (secondsLeft / GlobalData.HEART_RECOVER_TIME);
+      if (secondsLeft % GlobalData.HEART_RECOVER_TIME > 0L)
+        ++heartsShort;
+      GlobalData.heartNum = 10 - heartsShort;
       if (GlobalData.heartNum < 0)
         GlobalData.heartNum = 0;
       GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_HEARTNUM, GlobalData.heartNum);
     }
-    GlobalData.SetSaveLastRecoveryTime(dateTime);
+    GlobalData.SetSaveLastRecoveryTime(now);
   }
 
   /// <summary>
@@ -1094,11 +1094,11 @@ public class GlobalData : MonoBehaviour
   public static string GetRecoveryTimeString()
   {
     GlobalData.ReloadRecoveryTime();
-    DateTime dateTime = GlobalData.GetNowTimeDateTime();
+    DateTime now = GlobalData.GetNowTimeDateTime();
     DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
-    long num1 = (recoveryTime.Ticks - dateTime.Ticks) / GlobalData.LONG_CULC_TIMER;
-    long num2 = num1 / 60L;
-    return num2.ToString().PadLeft(2, '0') + ":" + (num1 % 60L).ToString().PadLeft(2, '0');
+    long secondsLeft = (recoveryTime.Ticks - now.Ticks) / GlobalData.LONG_CULC_TIMER;
+    long minutes = secondsLeft / 60L;
+    return minutes.ToString().PadLeft(2, '0') + ":" + (secondsLeft % 60L).ToString().PadLeft(2, '0');
   }
 
   /// <summary>
@@ -1108,14 +1108,14 @@ public class GlobalData : MonoBehaviour
   public static string GetRecoveryTimeString2()
   {
     GlobalData.ReloadRecoveryTime();
-    DateTime dateTime = GlobalData.GetNowTimeDateTime();
+    DateTime now = GlobalData.GetNowTimeDateTime();
     DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
-    long num1 = (recoveryTime.Ticks - dateTime.Ticks) / GlobalData.LONG_CULC_TIMER;
-    long num2 = num1 % GlobalData.HEART_RECOVER_TIME;
-    if (num2 < 0L)
-      num2 = 0L;
-    long num3 = num2 / 60L;
-    return num3.ToString().PadLeft(2, '0') + ":" + (num2 % 60L).ToString().PadLeft(2, '0');
+    long secondsLeft = (recoveryTime.Ticks - now.Ticks) / GlobalData.LONG_CULC_TIMER;
+    long heartSeconds = secondsLeft % GlobalData.HEART_RECOVER_TIME;
+    if (heartSeconds < 0L)
+      heartSeconds = 0L;
+    long minutes = heartSeconds / 60L;
+    return minutes.ToString().PadLeft(2, '0') + ":" + (heartSeconds % 60L).ToString().PadLeft(2, '0');
   }
 
   public static void SetSaveCompRecoveryTime(DateTime time)
@@ -1173,10 +1173,10 @@ public class GlobalData : MonoBehaviour
   {
     if (!GlobalData.systemTimeErrorFlag)
       return false;
-    DateTime dateTime1 = GlobalData.GetNowTimeDateTime();
+    DateTime now = GlobalData.GetNowTimeDateTime();
     DateTime dailyWinDate = GlobalData.GetSaveDailyWinDate();
-    UnityEngine.Debug.Log("UpdateDailyWin()  " + dailyWinDate.ToString() + " ***  " + dateTime1.ToString());
-    if (dateTime1.Year == dailyWinDate.Year && dateTime1.Month == dailyWinDate.Month && dateTime1.Day == dailyWinDate.Day)
+    UnityEngine.Debug.Log("UpdateDailyWin()  " + dailyWinDate.ToString() + " ***  " + now.ToString());
+    if (now.Year == dailyWinDate.Year && now.Month == dailyWinDate.Month && now.Day == dailyWinDate.Day)
       return false;
     GlobalData.InitDailyWin();
     return true;
@@ -1243,9 +1243,9 @@ public class GlobalData : MonoBehaviour
     float saveMaxHigher = GlobalData.GetSaveMaxHigher();
     if (saveMaxHigher < higher)
       GlobalData.SetSaveMaxHigher(higher);
-    float num1 = GlobalData.RoundToFloatString(saveMaxHigher);
-    float num2 = GlobalData.RoundToFloatString(higher);
-    if (num1 < num2)
+    float savedRounded = GlobalData.RoundToFloatString(saveMaxHigher);
+    float newRounded = GlobalData.RoundToFloatString(higher);
+    if (savedRounded < newRounded)
       return true;
     return false;
   }
@@ -1259,9 +1259,9 @@ public class GlobalData : MonoBehaviour
     float saveMaxCoin = GlobalData.GetSaveMaxCoin();
     if (saveMaxCoin < coin)
       GlobalData.SetSaveMaxCoin(coin);
-    int num1 = GlobalData.ChangeRoundToInt(saveMaxCoin);
-    int num2 = GlobalData.ChangeRoundToInt(coin);
-    if (num1 < num2)
+    int savedRounded = GlobalData.ChangeRoundToInt(saveMaxCoin);
+    int newRounded = GlobalData.ChangeRoundToInt(coin);
+    if (savedRounded < newRounded)
       return true;
     return false;
   }
@@ -1331,9 +1331,9 @@ public class GlobalData : MonoBehaviour
 
   public static void SetSaveHistoryWin()
   {
-    string str1 = GlobalData.ArrayIntToString(GlobalData.historyWinArr);
-    string str2 = GlobalData.ArrayIntToString(GlobalData.historyWinNumArr);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_HISTORY_WIN, str1 + "=" + str2);
+    string wins = GlobalData.ArrayIntToString(GlobalData.historyWinArr);
+    string counts = GlobalData.ArrayIntToString(GlobalData.historyWinNumArr);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_HISTORY_WIN, wins + "=" + counts);
   }
 
   public static string GetSaveHistoryWin()
@@ -1558,15 +1558,15 @@ public class GlobalData : MonoBehaviour
     int index = sign - 1;
     if (sign == 0)
       index = 0;
-    int num = index + (day - 1) * 12;
-    if (foarr.Length > num)
+    int valueIndex = index + (day - 1) * 12;
+    if (foarr.Length > valueIndex)
     {
-      int num1 = int.Parse(foarr[num]);
-      if (num1 >= 111)
+      int value = int.Parse(foarr[valueIndex]);
+      if (value >= 111)
       {
-        numArray[0] = num1 / 100;
-        numArray[1] = num1 % 100 / 10;
-        numArray[2] = num1 % 10;
+        numArray[0] = value / 100;
+        numArray[1] = value % 100 / 10;
+        numArray[2] = value % 10;
       }
       else
       {
@@ -1677,10 +1677,10 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static void ResetGettingCatThisTime()
   {
-    string str1 = GlobalData.GetSaveGettingCatThisTime().Replace("1", "0");
+    string thisTime = GlobalData.GetSaveGettingCatThisTime().Replace("1", "0");
     for (int index = 0; index < GlobalData.nekoDataList.Length; ++index)
       GlobalData.nekoDataList[index].SetThisTimeFlag(false);
-    GlobalData.SetSaveGettingCatThisTime(str1);
+    GlobalData.SetSaveGettingCatThisTime(thisTime);
   }
 
   /// <summary>
@@ -1692,36 +1692,36 @@ public class GlobalData : MonoBehaviour
   {
     if (type == 0)
       return;
-    bool flag = false;
+    bool firstCatch = false;
     int index = type - 1;
     if (GlobalData.nekoDataList[index].GetNekoNum() == 0)
     {
-      flag = true;
+      firstCatch = true;
       GlobalData.nekoDataList[index].SetFirstDate(GlobalData.GetNowTimeDateTime());
     }
     if (GlobalData.nekoDataList[index].GetThisTimeFlag())
       return;
-    int num = GlobalData.nekoDataList[index].GetNekoNum() + 1;
-    if (num > 999)
-      num = 999;
-    GlobalData.nekoDataList[index].SetNekoNum(num);
+    int count = GlobalData.nekoDataList[index].GetNekoNum() + 1;
+    if (count > 999)
+      count = 999;
+    GlobalData.nekoDataList[index].SetNekoNum(count);
     GlobalData.nekoDataList[index].SetThisTimeFlag(true);
-    DateTime[] dateTimeArray = new DateTime[GlobalData.nekoDataList.Length];
-    int[] array = new int[GlobalData.nekoDataList.Length];
-    string str1 = string.Empty;
-    for (int index1 = 0; index1 < array.Length; ++index1)
+    DateTime[] firstDates = new DateTime[GlobalData.nekoDataList.Length];
+    int[] nekoNums = new int[GlobalData.nekoDataList.Length];
+    string thisTime = string.Empty;
+    for (int index1 = 0; index1 < nekoNums.Length; ++index1)
     {
-      array[index1] = GlobalData.nekoDataList[index1].GetNekoNum();
-      dateTimeArray[index1] = GlobalData.nekoDataList[index1].GetFirstDate();
+      nekoNums[index1] = GlobalData.nekoDataList[index1].GetNekoNum();
+      firstDates[index1] = GlobalData.nekoDataList[index1].GetFirstDate();
       if (GlobalData.nekoDataList[index1].GetThisTimeFlag())
-        str1 += "1";
+        thisTime += "1";
       else
-        str1 += "0";
+        thisTime += "0";
     }
-    GlobalData.SetSaveGettingCat(GlobalData.ArrayIntToString(array));
-    if (flag)
-      GlobalData.SetSaveGettingCatDate(GlobalData.ArrayDateToString(dateTimeArray));
-    GlobalData.SetSaveGettingCatThisTime(str1);
+    GlobalData.SetSaveGettingCat(GlobalData.ArrayIntToString(nekoNums));
+    if (firstCatch)
+      GlobalData.SetSaveGettingCatDate(GlobalData.ArrayDateToString(firstDates));
+    GlobalData.SetSaveGettingCatThisTime(thisTime);
   }
 
   /// <summary>
@@ -1763,98 +1763,98 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static int LotteryCat(GlobalData.CAT_RARITY rarity, int[] arr, bool flag = false)
   {
-    int num1 = 0;
-    int[] numArray = new int[arr.Length];
-    int num2 = 0;
-    int num3 = 0;
-    int num4 = 0;
+    int catId = 0;
+    int[] candidates = new int[arr.Length];
+    int candidateCount = 0;
+    int minWin = 0;
+    int maxWin = 0;
     int successionWin = GlobalData.GetGmSuccessionWin();
-    int num5 = 100;
-    int num6 = 0;
+    int hitLimit = 100;
+    int probRange = 0;
     for (int index = 0; index < GlobalData.nekoDataList.Length; ++index)
     {
       if (arr[index] == 0 && GlobalData.nekoDataList[index].GetRarity() == (int) rarity)
       {
-        numArray[num2] = GlobalData.nekoDataList[index].GetId();
-        ++num2;
+        candidates[candidateCount] = GlobalData.nekoDataList[index].GetId();
+        ++candidateCount;
       }
     }
     switch (rarity)
     {
       case GlobalData.CAT_RARITY.NORMAL:
-        num4 = 6;
+        maxWin = 6;
         // This forces a normal cat draw as if the streak were 1, with a sure hit.
         if (flag)
           successionWin = 1;
-        if (successionWin <= num4)
+        if (successionWin <= maxWin)
         {
-          num6 = CommonData.GetNekoNProbOne(successionWin - 1, GlobalData.GetTypeFortune(0, 0) - 1);
-          int random = GlobalData.GetRandom(num6);
+          probRange = CommonData.GetNekoNProbOne(successionWin - 1, GlobalData.GetTypeFortune(0, 0) - 1);
+          int random = GlobalData.GetRandom(probRange);
           if (flag)
             random = 0;
           // A hit is a random value below 100 out of the table's range, e.g. a range of 400 gives
           // a 1 in 4 chance.
-          if (random < num5)
+          if (random < hitLimit)
           {
-            int index = GlobalData.GetRandom(num2);
-            num1 = numArray[index];
+            int index = GlobalData.GetRandom(candidateCount);
+            catId = candidates[index];
           }
         }
         break;
       case GlobalData.CAT_RARITY.RARE:
-        num3 = 3;
-        num4 = 8;
-        if (num3 <= successionWin && successionWin <= num4)
+        minWin = 3;
+        maxWin = 8;
+        if (minWin <= successionWin && successionWin <= maxWin)
         {
-          num6 = CommonData.GetNekoRProbOne(successionWin - num3, GlobalData.GetTypeFortune(0, 0) - 1);
-          int random = GlobalData.GetRandom(num6);
-          if (random < num5)
+          probRange = CommonData.GetNekoRProbOne(successionWin - minWin, GlobalData.GetTypeFortune(0, 0) - 1);
+          int random = GlobalData.GetRandom(probRange);
+          if (random < hitLimit)
           {
-            int index = GlobalData.GetRandom(num2);
-            num1 = numArray[index];
+            int index = GlobalData.GetRandom(candidateCount);
+            catId = candidates[index];
           }
         }
         break;
       case GlobalData.CAT_RARITY.SUPERRARE:
-        num3 = 5;
-        num4 = 10;
-        if (num3 <= successionWin && successionWin <= num4)
+        minWin = 5;
+        maxWin = 10;
+        if (minWin <= successionWin && successionWin <= maxWin)
         {
-          num6 = CommonData.GetNekoSRProbOne(successionWin - num3, GlobalData.GetTypeFortune(0, 0) - 1);
-          int random = GlobalData.GetRandom(num6);
-          if (random < num5)
+          probRange = CommonData.GetNekoSRProbOne(successionWin - minWin, GlobalData.GetTypeFortune(0, 0) - 1);
+          int random = GlobalData.GetRandom(probRange);
+          if (random < hitLimit)
           {
-            int index = GlobalData.GetRandom(num2);
-            num1 = numArray[index];
+            int index = GlobalData.GetRandom(candidateCount);
+            catId = candidates[index];
           }
         }
         break;
       case GlobalData.CAT_RARITY.LEGEND:
-        num1 = GlobalData.LotteryLegendCat(arr);
+        catId = GlobalData.LotteryLegendCat(arr);
         break;
     }
-    return num1;
+    return catId;
   }
 
   /// <summary>
   /// Only ids 17, 18, 19, 29, 30 and 31 are legend candidates, each with its own streak window and
-  /// a 1 in num2 chance. Example: id 17 needs 7 or 8 wins and then hits 1 time in 96. The first hit
+  /// a 1 in probRange chance. Example: id 17 needs 7 or 8 wins and then hits 1 time in 96. The first hit
   /// is returned.
   /// </summary>
   public static int LotteryLegendCat(int[] arr)
   {
-    int num1 = 0;
+    int catId = 0;
     int successionWin = GlobalData.GetGmSuccessionWin();
-    int num2 = 0;
-    int num3 = 1;
-    int num4 = 0;
-    int num5 = 0;
+    int probRange = 0;
+    int hitLimit = 1;
+    int maxWin = 0;
+    int minWin = 0;
     for (int index1 = 0; index1 < arr.Length; ++index1)
     {
       if (arr[index1] == 0)
       {
-        int index2 = index1 + 1;
-        switch (index2)
+        int id = index1 + 1;
+        switch (id)
         {
           case 17:
           case 18:
@@ -1862,55 +1862,55 @@ public class GlobalData : MonoBehaviour
           case 29:
           case 30:
           case 31:
-            if (index2 == 17)
+            if (id == 17)
             {
-              num2 = 96;
-              num5 = 7;
-              num4 = 8;
+              probRange = 96;
+              minWin = 7;
+              maxWin = 8;
             }
-            else if (index2 == 18)
+            else if (id == 18)
             {
-              num2 = 24;
-              num5 = 9;
-              num4 = 10;
+              probRange = 24;
+              minWin = 9;
+              maxWin = 10;
             }
-            else if (index2 == 19)
+            else if (id == 19)
             {
-              num2 = 8;
-              num5 = 10;
-              num4 = 10;
+              probRange = 8;
+              minWin = 10;
+              maxWin = 10;
             }
-            else if (index2 == 29)
+            else if (id == 29)
             {
-              num2 = 8;
-              num5 = 10;
-              num4 = 10;
+              probRange = 8;
+              minWin = 10;
+              maxWin = 10;
             }
-            else if (index2 == 30)
+            else if (id == 30)
             {
-              num2 = 8;
-              num5 = 10;
-              num4 = 10;
+              probRange = 8;
+              minWin = 10;
+              maxWin = 10;
             }
-            else if (index2 == 31)
+            else if (id == 31)
             {
-              num2 = 8;
-              num5 = 12;
-              num4 = 12;
+              probRange = 8;
+              minWin = 12;
+              maxWin = 12;
             }
-            if (num5 <= successionWin && successionWin <= num4)
+            if (minWin <= successionWin && successionWin <= maxWin)
             {
-              int random = GlobalData.GetRandom(num2);
-              if (random < num3)
-                num1 = index2;
+              int random = GlobalData.GetRandom(probRange);
+              if (random < hitLimit)
+                catId = id;
             }
             break;
         }
       }
-      if (num1 != 0)
+      if (catId != 0)
         break;
     }
-    return num1;
+    return catId;
   }
 
   /// <summary>
@@ -1922,41 +1922,41 @@ public class GlobalData : MonoBehaviour
   public static int[] LotteryAlreadylCat(int[] arr)
   {
     int[,] nekoAlreadyProb = CommonData.GetNekoAlreadyProb();
-    int nekoAlreadyBrobMax = CommonData.isNekoAlreadyBrobMax();
-    int[] numArray3 = new int[arr.Length];
-    int num1 = 0;
+    int probMax = CommonData.isNekoAlreadyBrobMax();
+    int[] ownedIds = new int[arr.Length];
+    int ownedCount = 0;
     for (int index = 0; index < GlobalData.nekoDataList.Length; ++index)
     {
       if (GlobalData.nekoDataList[index].GetNekoNum() > 0)
       {
-        numArray3[num1] = GlobalData.nekoDataList[index].GetId();
-        ++num1;
+        ownedIds[ownedCount] = GlobalData.nekoDataList[index].GetId();
+        ++ownedCount;
       }
     }
-    GlobalData.debugText = GlobalData.debugText + "\n所持済抽選(" + num1 + ")：";
-    if (num1 >= 32)
-      num1 = 32;
-    int num2 = 0;
-    int[] numArray4 = new int[5];
-    for (int index1 = 0; index1 < GlobalData.GET_ALREADYCAT_MAX; ++index1)
+    GlobalData.debugText = GlobalData.debugText + "\n所持済抽選(" + ownedCount + ")：";
+    if (ownedCount >= 32)
+      ownedCount = 32;
+    int drawnCount = 0;
+    int[] drawnIds = new int[5];
+    for (int draw = 0; draw < GlobalData.GET_ALREADYCAT_MAX; ++draw)
     {
-      int index2 = index1;
-      if (index1 >= 3)
-        index2 = 2;
-      if (index1 < num1)
+      int column = draw;
+      if (draw >= 3)
+        column = 2;
+      if (draw < ownedCount)
       {
-        int random = GlobalData.GetRandom(nekoAlreadyBrobMax);
-        GlobalData.debugText = GlobalData.debugText + "\n" + nekoAlreadyProb[num1 - 1, index2] + "/" + nekoAlreadyBrobMax + "(" + random.ToString() + ") ";
+        int random = GlobalData.GetRandom(probMax);
+        GlobalData.debugText = GlobalData.debugText + "\n" + nekoAlreadyProb[ownedCount - 1, column] + "/" + probMax + "(" + random.ToString() + ") ";
         // The first debugNekoGetNum draws always hit.
-        if (index1 < GlobalData.debugNekoGetNum)
+        if (draw < GlobalData.debugNekoGetNum)
           random = 0;
-        if (random < nekoAlreadyProb[num1 - 1, index2])
+        if (random < nekoAlreadyProb[ownedCount - 1, column])
         {
-          int index3 = GlobalData.GetRandom(num1 - index1);
-          numArray4[num2] = numArray3[index3];
-          GlobalData.debugText = GlobalData.debugText + "〇[" + numArray4[num2].ToString() + "] |";
-          ++num2;
-          numArray3[index3] = numArray3[num1 - 1 - index1];
+          int pick = GlobalData.GetRandom(ownedCount - draw);
+          drawnIds[drawnCount] = ownedIds[pick];
+          GlobalData.debugText = GlobalData.debugText + "〇[" + drawnIds[drawnCount].ToString() + "] |";
+          ++drawnCount;
+          ownedIds[pick] = ownedIds[ownedCount - 1 - draw];
         }
         else
           break;
@@ -1964,7 +1964,7 @@ public class GlobalData : MonoBehaviour
       else
         break;
     }
-    return numArray4;
+    return drawnIds;
   }
 
   /// <summary>
@@ -1974,28 +1974,28 @@ public class GlobalData : MonoBehaviour
   public static int[] SortGetNeko(int[] neko)
   {
     int[] numArray = new int[neko.Length];
-    int num = 0;
-    for (int index = 4; index > 0; --index)
+    int sortedCount = 0;
+    for (int rarity = 4; rarity > 0; --rarity)
     {
       int index1 = 0;
-      while (index1 < neko.Length - num)
+      while (index1 < neko.Length - sortedCount)
       {
         if (neko[index1] <= 0)
         {
-          numArray[num] = neko[index1];
+          numArray[sortedCount] = neko[index1];
           ++index1;
         }
-        else if (GlobalData.nekoDataList[neko[index1] - 1].GetRarity() == index)
+        else if (GlobalData.nekoDataList[neko[index1] - 1].GetRarity() == rarity)
         {
-          numArray[num] = neko[index1];
+          numArray[sortedCount] = neko[index1];
           for (int index2 = index1 + 1; index2 < neko.Length; ++index2)
             neko[index2 - 1] = neko[index2];
-          ++num;
+          ++sortedCount;
         }
         else
           ++index1;
       }
-      if (num == neko.Length)
+      if (sortedCount == neko.Length)
         break;
     }
     return numArray;
@@ -2047,41 +2047,41 @@ public class GlobalData : MonoBehaviour
   /// The ad record is always 20 comma-separated slots. "0" is a free slot and any other value is
   /// the time an ad was watched. Missing or shorter data is padded to 20 and saved back.
   /// </summary>
-  private static string[] GetSaveUnityAdsPlayTime2()
+  private static string[] GetSaveUnityAdsPlayTime()
   {
-    string str1 = GlobalData.GetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_UNITYADS_PLAYTIME, "0");
-    string[] strArray1;
-    if (str1.CompareTo("0") == 0)
+    string saved = GlobalData.GetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_UNITYADS_PLAYTIME, "0");
+    string[] playTimes;
+    if (saved.CompareTo("0") == 0)
     {
-      string str2 = string.Empty;
-      strArray1 = new string[20];
+      string joined = string.Empty;
+      playTimes = new string[20];
       for (int index = 0; index < 20; ++index)
       {
-        str2 = str2 + "," + "0";
-        strArray1[index] = "0";
+        joined = joined + "," + "0";
+        playTimes[index] = "0";
       }
-      GlobalData.SetSaveUnityAdsPlayTime(str2.Substring(1));
+      GlobalData.SetSaveUnityAdsPlayTime(joined.Substring(1));
     }
     else
     {
-      string[] strArray2 = GlobalData.StringToArrayString(str1);
-      if (strArray2.Length != 20)
+      string[] savedPlayTimes = GlobalData.StringToArrayString(saved);
+      if (savedPlayTimes.Length != 20)
       {
-        string str2 = string.Empty;
+        string joined = string.Empty;
         for (int index = 0; index < 20; ++index)
         {
-          if (index < strArray2.Length)
-            str2 = str2 + "," + strArray2[index];
+          if (index < savedPlayTimes.Length)
+            joined = joined + "," + savedPlayTimes[index];
           else
-            str2 = str2 + "," + "0";
+            joined = joined + "," + "0";
         }
-        GlobalData.SetSaveUnityAdsPlayTime(str2.Substring(1));
-        strArray1 = GlobalData.StringToArrayString(str2.Substring(1));
+        GlobalData.SetSaveUnityAdsPlayTime(joined.Substring(1));
+        playTimes = GlobalData.StringToArrayString(joined.Substring(1));
       }
       else
-        strArray1 = strArray2;
+        playTimes = savedPlayTimes;
     }
-    return strArray1;
+    return playTimes;
   }
 
   private static void SetSaveUnityAdsPlayTime(string str)
@@ -2095,21 +2095,21 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static void SetUnityAdsMoviePlayTime(DateTime now)
   {
-    string str1 = GlobalData.EncodeDateString(now);
+    string time = GlobalData.EncodeDateString(now);
     DateTime ntcTime = GlobalData.GetNTCTime();
     if (ntcTime.Ticks > 0L)
-      str1 = GlobalData.EncodeDateString(ntcTime);
-    string[] saveUnityAdsPlayTime2 = GlobalData.GetSaveUnityAdsPlayTime2();
-    bool flag = true;
-    for (int index = 0; index < saveUnityAdsPlayTime2.Length; ++index)
+      time = GlobalData.EncodeDateString(ntcTime);
+    string[] playTimes = GlobalData.GetSaveUnityAdsPlayTime();
+    bool unrecorded = true;
+    for (int index = 0; index < playTimes.Length; ++index)
     {
-      if (saveUnityAdsPlayTime2[index].CompareTo("0") == 0 && flag)
+      if (playTimes[index].CompareTo("0") == 0 && unrecorded)
       {
-        saveUnityAdsPlayTime2[index] = str1;
-        flag = false;
+        playTimes[index] = time;
+        unrecorded = false;
       }
     }
-    GlobalData.SetSaveUnityAdsPlayTime(GlobalData.ArrayStringToString(saveUnityAdsPlayTime2));
+    GlobalData.SetSaveUnityAdsPlayTime(GlobalData.ArrayStringToString(playTimes));
   }
 
   /// <summary>
@@ -2118,19 +2118,19 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   private static string[] CleanUnityAdsMoviePlayTime(DateTime now)
   {
-    string[] saveUnityAdsPlayTime2 = GlobalData.GetSaveUnityAdsPlayTime2();
-    for (int index = 0; index < saveUnityAdsPlayTime2.Length; ++index)
+    string[] playTimes = GlobalData.GetSaveUnityAdsPlayTime();
+    for (int index = 0; index < playTimes.Length; ++index)
     {
-      if (saveUnityAdsPlayTime2[index].CompareTo("0") != 0 && GlobalData.systemTimeErrorFlag)
+      if (playTimes[index].CompareTo("0") != 0 && GlobalData.systemTimeErrorFlag)
       {
-        long ticks = GlobalData.DecodeDateString(saveUnityAdsPlayTime2[index]).Ticks;
-        long num1 = (now.Ticks - ticks) / GlobalData.LONG_CULC_TIMER;
-        if (num1 > GlobalData.UNITYADS_RECOVER_TIME)
-          saveUnityAdsPlayTime2[index] = "0";
+        long ticks = GlobalData.DecodeDateString(playTimes[index]).Ticks;
+        long elapsed = (now.Ticks - ticks) / GlobalData.LONG_CULC_TIMER;
+        if (elapsed > GlobalData.UNITYADS_RECOVER_TIME)
+          playTimes[index] = "0";
       }
     }
-    GlobalData.SetSaveUnityAdsPlayTime(GlobalData.ArrayStringToString(saveUnityAdsPlayTime2));
-    return saveUnityAdsPlayTime2;
+    GlobalData.SetSaveUnityAdsPlayTime(GlobalData.ArrayStringToString(playTimes));
+    return playTimes;
   }
 
   /// <summary>
@@ -2140,25 +2140,25 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static long GetUnityAdsMovieNextPlayTime(DateTime now)
   {
-    string[] saveUnityAdsPlayTime2 = GlobalData.GetSaveUnityAdsPlayTime2();
-    long num1 = GlobalData.UNITYADS_RECOVER_TIME;
-    for (int index = 0; index < saveUnityAdsPlayTime2.Length; ++index)
+    string[] playTimes = GlobalData.GetSaveUnityAdsPlayTime();
+    long secondsLeft = GlobalData.UNITYADS_RECOVER_TIME;
+    for (int index = 0; index < playTimes.Length; ++index)
     {
-      if (saveUnityAdsPlayTime2[index].CompareTo("0") != 0)
+      if (playTimes[index].CompareTo("0") != 0)
       {
-        long num2 = (now.Ticks - GlobalData.DecodeDateString(saveUnityAdsPlayTime2[index]).Ticks) / GlobalData.LONG_CULC_TIMER;
+        long elapsed = (now.Ticks - GlobalData.DecodeDateString(playTimes[index]).Ticks) / GlobalData.LONG_CULC_TIMER;
         if (!GlobalData.systemTimeErrorFlag)
-          num2 = 0L;
-        if (num1 > GlobalData.UNITYADS_RECOVER_TIME - num2)
-          num1 = GlobalData.UNITYADS_RECOVER_TIME - num2;
+          elapsed = 0L;
+        if (secondsLeft > GlobalData.UNITYADS_RECOVER_TIME - elapsed)
+          secondsLeft = GlobalData.UNITYADS_RECOVER_TIME - elapsed;
       }
     }
-    if (num1 < 0L)
+    if (secondsLeft < 0L)
     {
       GlobalData.CleanUnityAdsMoviePlayTime(now);
-      num1 = 0L;
+      secondsLeft = 0L;
     }
-    return num1;
+    return secondsLeft;
   }
 
   /// <summary>
@@ -2166,13 +2166,13 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static string GetUnityAdsMovieNextPlayTimeString()
   {
-    long adsMovieNextPlayTime = GlobalData.GetUnityAdsMovieNextPlayTime(GlobalData.GetNowTimeDateTime());
+    long secondsLeft = GlobalData.GetUnityAdsMovieNextPlayTime(GlobalData.GetNowTimeDateTime());
     string str = "0";
-    if (adsMovieNextPlayTime > 0L)
+    if (secondsLeft > 0L)
     {
-      long num1 = adsMovieNextPlayTime / 60L;
-      long num2 = num1 / 60L;
-      str = num2.ToString().PadLeft(2, '0') + ":" + (num1 % 60L).ToString().PadLeft(2, '0') + ":" + (adsMovieNextPlayTime % 60L).ToString().PadLeft(2, '0');
+      long minutes = secondsLeft / 60L;
+      long hours = minutes / 60L;
+      str = hours.ToString().PadLeft(2, '0') + ":" + (minutes % 60L).ToString().PadLeft(2, '0') + ":" + (secondsLeft % 60L).ToString().PadLeft(2, '0');
     }
     return str;
   }
@@ -2183,13 +2183,13 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static int CheckUnityAdsMoviePlayTime(DateTime now)
   {
-    int num1 = 0;
+    int freeSlots = 0;
     foreach (string str in GlobalData.CleanUnityAdsMoviePlayTime(now))
     {
       if (str.CompareTo("0") == 0)
-        ++num1;
+        ++freeSlots;
     }
-    return num1;
+    return freeSlots;
   }
 
   public static DateTime GetNTCTime()
@@ -2216,8 +2216,8 @@ public class GlobalData : MonoBehaviour
     bool flag = true;
     if (time.Ticks > 0L)
     {
-      long num = 3000000000;
-      if (-num > nowTimeDateTime.Ticks - time.Ticks || nowTimeDateTime.Ticks - time.Ticks > num)
+      long allowedTicks = 3000000000;
+      if (-allowedTicks > nowTimeDateTime.Ticks - time.Ticks || nowTimeDateTime.Ticks - time.Ticks > allowedTicks)
         flag = false;
     }
     GlobalData.systemTimeErrorFlag = flag;
@@ -2243,11 +2243,11 @@ public class GlobalData : MonoBehaviour
     if (GlobalData.CheckSystemNTCTime())
       return;
     GlobalData.SetSystemNtcCheckFlag(true);
-    string b = GlobalData.GetSceneName(GlobalData.GetNowSceneNumber()).Replace("Scene", "Main");
-    GameObject gameObject = GameObject.Find(b);
+    string mainName = GlobalData.GetSceneName(GlobalData.GetNowSceneNumber()).Replace("Scene", "Main");
+    GameObject gameObject = GameObject.Find(mainName);
     if (gameObject == null)
       return;
-    UnityEngine.Debug.Log(b + " notnull");
+    UnityEngine.Debug.Log(mainName + " notnull");
     gameObject.SendMessage("MoveScene", GlobalData.GD_SCENE_NUMBER.TITLESCENE);
   }
 
