@@ -34,8 +34,7 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public const long LONG_CULC_TIMER = 10000000;
   /// <summary>
-  /// Allowed gap in seconds between device time and network time; CheckSystemNTCTime uses the same
-  /// span as 3,000,000,000 ticks.
+  /// Allowed gap in seconds between device time and network time, checked by CheckSystemNTCTime.
   /// </summary>
   public const long SYSTEM_DIFFERENCE_TIME = 300;
   public const char DELIM_WARD = '=';
@@ -79,7 +78,7 @@ public class GlobalData : MonoBehaviour
   private readonly static string[] SavekeyName = new string[31]{ "initFlag", "heartNum", "heartCompRecoveryTime", "heartLastRecoveryTime", "soundKey", "unityAdsPlayTime", "signType", "tutorialFlag", "firtstMessage", "successWin", "maxSuccessWin", "totalHigher", "higher", "higherBonus", "maxHigher", "totalCoin", "nyanCoin", "coinBonus", "maxCoin", "totalPlay", "newCat", "gettingCat", "gettingCatDate", "gettingFlag", "historyWin", "dailyWin", "dailyWinDate", "fortune1", "fortune2", "checkFortuneDate", "sendSignType" };
   private static bool soundFlag;
   private static int initFlag;
-  public static int debugHusumaState = 2;
+  public static int debugHusumaState = (int) GlobalData.DebugHusumaSetting.RANDOM;
   public static bool debugNekoLotteryView = false;
   public static bool debugNekoKageView = false;
   public static int debugNekoGetNum = 1;
@@ -183,7 +182,7 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static string GetSceneName(GlobalData.GD_SCENE_NUMBER num)
   {
-    if ((int) num < 0 || (int) num >= 7)
+    if ((int) num < 0 || num >= GlobalData.GD_SCENE_NUMBER.SCENE_MAX)
       return GlobalData.GD_SCENE_NAME[0];
     return GlobalData.GD_SCENE_NAME[(int) num];
   }
@@ -445,12 +444,12 @@ public class GlobalData : MonoBehaviour
   /// </summary>
   public static string GetGameStageBGM(int winnum)
   {
-    string str = GlobalData.BGM_TITLE[10 + GlobalData.BGM_WIN_LIST[1, GlobalData.BGM_WIN_LIST.GetLength(1) - 1] - 1];
+    string str = GlobalData.BGM_TITLE[GlobalData.LOOP_BGM_NUM + GlobalData.BGM_WIN_LIST[1, GlobalData.BGM_WIN_LIST.GetLength(1) - 1] - 1];
     for (int index = 0; index < GlobalData.BGM_WIN_LIST.GetLength(0); ++index)
     {
       if (winnum < GlobalData.BGM_WIN_LIST[0, index])
       {
-        str = GlobalData.BGM_TITLE[10 + GlobalData.BGM_WIN_LIST[1, index] - 1];
+        str = GlobalData.BGM_TITLE[GlobalData.LOOP_BGM_NUM + GlobalData.BGM_WIN_LIST[1, index] - 1];
         break;
       }
     }
@@ -465,7 +464,7 @@ public class GlobalData : MonoBehaviour
   {
     bool flag = false;
     int index;
-    for (index = 0; index < 13 && GlobalData.BGM_TITLE[index].CompareTo(bgmName) != 0; ++index)
+    for (index = 0; index < (int) GlobalData.BGM_TYPE.BGM_MAX && GlobalData.BGM_TITLE[index].CompareTo(bgmName) != 0; ++index)
       ;
     if (index >= GlobalData.LOOP_BGM_NUM)
       flag = true;
@@ -531,7 +530,7 @@ public class GlobalData : MonoBehaviour
     GlobalData.systemTimeErrorFlag = false;
     GlobalData.InitGameData();
     GlobalData.SettingFortune();
-    GlobalData.debugHusumaState = 3;
+    GlobalData.debugHusumaState = (int) GlobalData.DebugHusumaSetting.RANDOM_U;
     GlobalData.debugNekoLotteryView = false;
     GlobalData.debugNekoKageView = false;
     GlobalData.debugNekoGetNum = 1;
@@ -552,7 +551,7 @@ public class GlobalData : MonoBehaviour
     GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_GETTING_CAT, "0");
     GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_GETTING_CAT_DATE, "0");
     GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_GETTING_CAT_THISTIME, "0");
-    GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_HEARTNUM, 10);
+    GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_HEARTNUM, GlobalData.DEFAULT_HEARTNUM);
     GlobalData.SetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_HIGHER_BONUS, 0.0f);
     GlobalData.SetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_COIN_BONUS, 0.0f);
     GlobalData.SetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_TOTAL_COIN, 0.0f);
@@ -579,7 +578,7 @@ public class GlobalData : MonoBehaviour
   public static void InitGameData()
   {
     // Saved value 0 means sound on and 1 means off.
-    GlobalData.soundFlag = GlobalData.GetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SOUND, 0) == 0;
+    GlobalData.soundFlag = GlobalData.GetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SOUND, GlobalData.SOUND_FLAG_ON) == GlobalData.SOUND_FLAG_ON;
     GlobalData.gm_SuccessionWin = GlobalData.GetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SUCCESSION_WIN, 0);
     GlobalData.gm_MaxSuccesstionWin = GlobalData.GetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_MAXSUCCESSION_WIN, 0);
     GlobalData.gm_Higher = GlobalData.GetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_HIGHER, 0.0f);
@@ -615,9 +614,9 @@ public class GlobalData : MonoBehaviour
   {
     GlobalData.soundFlag = n;
     if (GlobalData.soundFlag)
-      GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SOUND, 0);
+      GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SOUND, GlobalData.SOUND_FLAG_ON);
     else
-      GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SOUND, 1);
+      GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SOUND, GlobalData.SOUND_FLAG_OFF);
   }
 
   public static bool GetSoundFlag()
@@ -683,8 +682,8 @@ public class GlobalData : MonoBehaviour
   public static void AddGmSuccessionWin()
   {
     ++GlobalData.gm_SuccessionWin;
-    if (GlobalData.gm_SuccessionWin > 999)
-      GlobalData.gm_SuccessionWin = 999;
+    if (GlobalData.gm_SuccessionWin > GlobalData.COUNTSTOP_KASANE)
+      GlobalData.gm_SuccessionWin = GlobalData.COUNTSTOP_KASANE;
     GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_SUCCESSION_WIN, GlobalData.gm_SuccessionWin);
   }
 
@@ -716,8 +715,8 @@ public class GlobalData : MonoBehaviour
   public static void AddGmHigher(float b)
   {
     GlobalData.gm_Higher += b;
-    if (GlobalData.gm_Higher > 9999999.0)
-      GlobalData.gm_Higher = 9999999f;
+    if (GlobalData.gm_Higher > GlobalData.COUNTSTOP_HIGHER)
+      GlobalData.gm_Higher = GlobalData.COUNTSTOP_HIGHER;
     GlobalData.SetSaveGmHigher(GlobalData.gm_Higher);
   }
 
@@ -738,8 +737,8 @@ public class GlobalData : MonoBehaviour
   public static void AddGmCoin(float b)
   {
     GlobalData.gm_Coin += b;
-    if (GlobalData.gm_Coin >= 999999999.0)
-      GlobalData.gm_Coin = 1E+09f;
+    if (GlobalData.gm_Coin >= GlobalData.COUNTSTOP_COIN)
+      GlobalData.gm_Coin = GlobalData.COUNTSTOP_COIN;
     GlobalData.SetSaveGmCoin(GlobalData.gm_Coin);
   }
 
@@ -751,8 +750,8 @@ public class GlobalData : MonoBehaviour
   public static void AddTotalPlay(int i)
   {
     GlobalData.totalPlay += i;
-    if (GlobalData.totalPlay > GlobalData.COUNTSTOP_TOTALKASANE)
-      GlobalData.totalPlay = GlobalData.COUNTSTOP_TOTALKASANE;
+    if (GlobalData.totalPlay > GlobalData.COUNTSTOP_TOTALPLAY)
+      GlobalData.totalPlay = (int) GlobalData.COUNTSTOP_TOTALPLAY;
     GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_TOTAL_PLAY, GlobalData.totalPlay);
   }
 
@@ -764,8 +763,8 @@ public class GlobalData : MonoBehaviour
   public static void AddTotalHigher(float i)
   {
     GlobalData.totalHigher = GlobalData.GetTotalHigher() + i;
-    if (GlobalData.totalHigher > 9999999.0)
-      GlobalData.totalHigher = 9999999f;
+    if (GlobalData.totalHigher > GlobalData.COUNTSTOP_HIGHER)
+      GlobalData.totalHigher = GlobalData.COUNTSTOP_HIGHER;
     GlobalData.SetPlayerPrefsFloat(GlobalData.SaveKeyType.SAVEKEY_TOTAL_HIGHER, GlobalData.totalHigher);
   }
 
@@ -782,8 +781,8 @@ public class GlobalData : MonoBehaviour
     GlobalData.totalCoin = GlobalData.GetTotalCoin();
     UnityEngine.Debug.Log("totalCoin(before1):" + GlobalData.GetTotalCoin());
     UnityEngine.Debug.Log("totalCoin(before2):" + (GlobalData.GetTotalCoin() + i));
-    if (GlobalData.GetTotalCoin() + i >= 1E+09f)
-      GlobalData.totalCoin = 1E+09f;
+    if (GlobalData.GetTotalCoin() + i >= GlobalData.COUNTSTOP_COIN)
+      GlobalData.totalCoin = GlobalData.COUNTSTOP_COIN;
     else
       GlobalData.totalCoin = GlobalData.GetTotalCoin() + i;
     UnityEngine.Debug.Log("totalCoin(after):" + GlobalData.totalCoin);
@@ -884,7 +883,7 @@ public class GlobalData : MonoBehaviour
   {
     string wins = GlobalData.ArrayIntToString(GlobalData.dailyWinArr);
     string counts = GlobalData.ArrayIntToString(GlobalData.dailyWinNumArr);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_DAILY_WIN, wins + "=" + counts);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_DAILY_WIN, wins + GlobalData.DELIM_WARD + counts);
   }
 
   public static string GetSaveDailyWin()
@@ -904,7 +903,7 @@ public class GlobalData : MonoBehaviour
     }
     else
     {
-      string[] strArray = saveDailyWin.Split('=');
+      string[] strArray = saveDailyWin.Split(GlobalData.DELIM_WARD);
       GlobalData.dailyWinArr = GlobalData.StringToArrayInt(strArray[0]);
       GlobalData.dailyWinNumArr = GlobalData.StringToArrayInt(strArray[1]);
     }
@@ -917,9 +916,9 @@ public class GlobalData : MonoBehaviour
   public static void InitDailyWin()
   {
     UnityEngine.Debug.Log("InitDailyWin()");
-    GlobalData.dailyWinArr = new int[20];
-    GlobalData.dailyWinNumArr = new int[20];
-    for (int index = 0; index < 20; ++index)
+    GlobalData.dailyWinArr = new int[GlobalData.DAILY_WIN_MAX];
+    GlobalData.dailyWinNumArr = new int[GlobalData.DAILY_WIN_MAX];
+    for (int index = 0; index < GlobalData.DAILY_WIN_MAX; ++index)
     {
       GlobalData.dailyWinArr[index] = -1;
       GlobalData.dailyWinNumArr[index] = -1;
@@ -1010,7 +1009,7 @@ public class GlobalData : MonoBehaviour
   {
     bool flag = true;
     GlobalData.ReloadRecoveryTime();
-    if (GlobalData.heartNum + add >= 999)
+    if (GlobalData.heartNum + add >= GlobalData.HEART_BUY_MAX)
       flag = false;
     return flag;
   }
@@ -1024,13 +1023,13 @@ public class GlobalData : MonoBehaviour
   public static int AddHeartNum(int add)
   {
     GlobalData.ReloadRecoveryTime();
-    if (GlobalData.heartNum + add > 999)
-      add = 999 - GlobalData.heartNum;
+    if (GlobalData.heartNum + add > GlobalData.HEART_BUY_MAX)
+      add = GlobalData.HEART_BUY_MAX - GlobalData.heartNum;
     if (GlobalData.heartNum + add < 0)
       add = 0 - GlobalData.heartNum;
     DateTime nowTimeDateTime = GlobalData.GetNowTimeDateTime();
     // At 10 or more hearts there is nothing to refill, so the refill time is set to now.
-    if (GlobalData.heartNum + add >= 10)
+    if (GlobalData.heartNum + add >= GlobalData.DEFAULT_HEARTNUM)
     {
       GlobalData.SetSaveCompRecoveryTime(nowTimeDateTime);
     }
@@ -1038,8 +1037,8 @@ public class GlobalData : MonoBehaviour
     {
       int spent = add * -1;
       // At most 10 hearts' worth of time (1800 s) is added per call.
-      if (spent > 10)
-        spent = 10;
+      if (spent > GlobalData.DEFAULT_HEARTNUM)
+        spent = GlobalData.DEFAULT_HEARTNUM;
       long seconds = GlobalData.HEART_RECOVER_TIME * (long) spent;
       DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
       if (nowTimeDateTime.Ticks > recoveryTime.Ticks)
@@ -1066,12 +1065,12 @@ public class GlobalData : MonoBehaviour
     DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
     long secondsLeft = (recoveryTime.Ticks - now.Ticks) / GlobalData.LONG_CULC_TIMER;
     // Counts of 10 or more, from purchases or ads, are never lowered by the refill timer.
-    if (GlobalData.heartNum >= 10)
+    if (GlobalData.heartNum >= GlobalData.DEFAULT_HEARTNUM)
       secondsLeft = 0L;
     if (secondsLeft <= 0L)
     {
-      if (GlobalData.heartNum < 10)
-        GlobalData.heartNum = 10;
+      if (GlobalData.heartNum < GlobalData.DEFAULT_HEARTNUM)
+        GlobalData.heartNum = GlobalData.DEFAULT_HEARTNUM;
       GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_HEARTNUM, GlobalData.heartNum);
       GlobalData.SetSaveCompRecoveryTime(now);
     }
@@ -1080,7 +1079,7 @@ public class GlobalData : MonoBehaviour
       int heartsShort = (int) (secondsLeft / GlobalData.HEART_RECOVER_TIME);
       if (secondsLeft % GlobalData.HEART_RECOVER_TIME > 0L)
         ++heartsShort;
-      GlobalData.heartNum = 10 - heartsShort;
+      GlobalData.heartNum = GlobalData.DEFAULT_HEARTNUM - heartsShort;
       if (GlobalData.heartNum < 0)
         GlobalData.heartNum = 0;
       GlobalData.SetPlayerPrefsInt(GlobalData.SaveKeyType.SAVEKEY_HEARTNUM, GlobalData.heartNum);
@@ -1147,7 +1146,7 @@ public class GlobalData : MonoBehaviour
   public static bool CanBuyHeart(int type)
   {
     GlobalData.ReloadRecoveryTime();
-    if (GlobalData.heartNum + GlobalData.BuyItemNum[type] <= 999)
+    if (GlobalData.heartNum + GlobalData.BuyItemNum[type] <= GlobalData.HEART_BUY_MAX)
       return true;
     return false;
   }
@@ -1278,10 +1277,10 @@ public class GlobalData : MonoBehaviour
     GlobalData.AddHistoryWin(GlobalData.gm_SuccessionWin);
     GlobalData.AddTotalPlay(1);
     GlobalData.AddHeartNum(-1);
-    bool[] flagArr = new bool[6];
+    bool[] flagArr = new bool[(int) GlobalData.RewardType.REWARD_MAX];
     int[] newHistoryData = GlobalData.NewHistoryData();
     // The streak reward needs the same win count three games in a row and at least one win.
-    if (newHistoryData[1] >= 3 && newHistoryData[0] > 0)
+    if (newHistoryData[1] >= GlobalData.REWARD_LOOPWIN_MIN && newHistoryData[0] > 0)
       flagArr[0] = true;
     else
       flagArr[0] = false;
@@ -1333,7 +1332,7 @@ public class GlobalData : MonoBehaviour
   {
     string wins = GlobalData.ArrayIntToString(GlobalData.historyWinArr);
     string counts = GlobalData.ArrayIntToString(GlobalData.historyWinNumArr);
-    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_HISTORY_WIN, wins + "=" + counts);
+    GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_HISTORY_WIN, wins + GlobalData.DELIM_WARD + counts);
   }
 
   public static string GetSaveHistoryWin()
@@ -1350,7 +1349,7 @@ public class GlobalData : MonoBehaviour
     }
     else
     {
-      string[] strArray = saveHistoryWin.Split('=');
+      string[] strArray = saveHistoryWin.Split(GlobalData.DELIM_WARD);
       GlobalData.historyWinArr = GlobalData.StringToArrayInt(strArray[0]);
       GlobalData.historyWinNumArr = GlobalData.StringToArrayInt(strArray[1]);
     }
@@ -1358,12 +1357,12 @@ public class GlobalData : MonoBehaviour
 
   public static void InitHistoryWin()
   {
-    GlobalData.historyWinArr = new int[20];
-    GlobalData.historyWinNumArr = new int[20];
-    for (int index = 0; index < 20; ++index)
+    GlobalData.historyWinArr = new int[GlobalData.HISTORY_WIN_MAX];
+    GlobalData.historyWinNumArr = new int[GlobalData.HISTORY_WIN_MAX];
+    for (int index = 0; index < GlobalData.HISTORY_WIN_MAX; ++index)
     {
-      GlobalData.historyWinArr[index] = -1;
-      GlobalData.historyWinNumArr[index] = -1;
+      GlobalData.historyWinArr[index] = GlobalData.HISTORY_WIN_DEFAULT;
+      GlobalData.historyWinNumArr[index] = GlobalData.HISTORY_WIN_DEFAULT;
     }
   }
 
@@ -1374,7 +1373,7 @@ public class GlobalData : MonoBehaviour
   public static int AddHistoryWin(int win)
   {
     int index1 = 0;
-    for (int index2 = 19; index2 > 0; --index2)
+    for (int index2 = GlobalData.HISTORY_WIN_MAX - 1; index2 > 0; --index2)
     {
       GlobalData.historyWinArr[index2] = GlobalData.historyWinArr[index2 - 1];
       GlobalData.historyWinNumArr[index2] = GlobalData.historyWinNumArr[index2 - 1];
@@ -1390,7 +1389,7 @@ public class GlobalData : MonoBehaviour
   private static string GetSaveFortuneData(int mo)
   {
     string prefsString = "0";
-    if (mo == 0)
+    if (mo == GlobalData.FORTUNE_THIS_MONTH)
       prefsString = GlobalData.GetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_FORTUNE1, "0");
     else
       prefsString = GlobalData.GetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_FORTUNE2, "0");
@@ -1399,7 +1398,7 @@ public class GlobalData : MonoBehaviour
 
   public static void SetSaveFortuneData(int mo, string str)
   {
-    if (mo == 0)
+    if (mo == GlobalData.FORTUNE_THIS_MONTH)
       GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_FORTUNE1, str);
     else
       GlobalData.SetPlayerPrefsString(GlobalData.SaveKeyType.SAVEKEY_FORTUNE2, str);
@@ -1429,12 +1428,12 @@ public class GlobalData : MonoBehaviour
     GlobalData.FortuneReadFlag = true;
     DateTime dateTime = GlobalData.GetNowTimeDateTime();
     int[] fortuneMonth = GlobalData.GetFortuneMonth(dateTime.Year, dateTime.Month);
-    string saveFortuneData1 = GlobalData.GetSaveFortuneData(0);
-    string saveFortuneData2 = GlobalData.GetSaveFortuneData(1);
+    string saveFortuneData1 = GlobalData.GetSaveFortuneData(GlobalData.FORTUNE_THIS_MONTH);
+    string saveFortuneData2 = GlobalData.GetSaveFortuneData(GlobalData.FORTUNE_NEXT_MONTH);
     if (saveFortuneData1.IndexOf(fortuneMonth[0].ToString()) == -1)
     {
       if (saveFortuneData2.IndexOf(fortuneMonth[0].ToString()) != -1)
-        GlobalData.SetSaveFortuneData(0, saveFortuneData2);
+        GlobalData.SetSaveFortuneData(GlobalData.FORTUNE_THIS_MONTH, saveFortuneData2);
       GlobalData.FortuneReadFlag = false;
     }
     else
@@ -1503,14 +1502,14 @@ public class GlobalData : MonoBehaviour
     GlobalData.fo_date[1] = new DateTime(GlobalData.fo_date[0].Ticks + 864000000000L);
     GlobalData.fo_Fortune = new int[2, 3]{ { 3, 3, 3 }, { 3, 3, 3 } };
     GlobalData.fo_dayReadFlag = new bool[2];
-    string saveFortuneData = GlobalData.GetSaveFortuneData(0);
+    string saveFortuneData = GlobalData.GetSaveFortuneData(GlobalData.FORTUNE_THIS_MONTH);
     int[] fortuneMonth = GlobalData.GetFortuneMonth(GlobalData.fo_date[0].Year, GlobalData.fo_date[0].Month);
     string[] fortuneArray1 = GlobalData.GetFortuneArray(fortuneMonth[0], saveFortuneData);
     // Without data for today, tomorrow is left unread as well.
     if (fortuneArray1.Length > 1)
     {
       GlobalData.fo_dayReadFlag[0] = true;
-      int[] numArray = GlobalData.GetOndayFortune(fortuneArray1, GlobalData.fo_date[0].Day, GlobalData.SignType, 0);
+      int[] numArray = GlobalData.GetOndayFortune(fortuneArray1, GlobalData.fo_date[0].Day, GlobalData.SignType, GlobalData.FORTUNE_TODAY);
       GlobalData.fo_Fortune[0, 0] = numArray[0];
       GlobalData.fo_Fortune[0, 1] = numArray[1];
       GlobalData.fo_Fortune[0, 2] = numArray[2];
@@ -1522,13 +1521,13 @@ public class GlobalData : MonoBehaviour
     string[] fortuneArray2 = GlobalData.GetFortuneArray(fortuneMonth1[0], saveFortuneData);
     if (fortuneArray2.Length == 1)
     {
-      string saveFortuneData1 = GlobalData.GetSaveFortuneData(1);
+      string saveFortuneData1 = GlobalData.GetSaveFortuneData(GlobalData.FORTUNE_NEXT_MONTH);
       fortuneArray2 = GlobalData.GetFortuneArray(fortuneMonth1[0], saveFortuneData1);
     }
     if (fortuneArray2.Length <= 1)
       return;
     GlobalData.fo_dayReadFlag[1] = true;
-    int[] numArray1 = GlobalData.GetOndayFortune(fortuneArray2, GlobalData.fo_date[1].Day, GlobalData.SignType, 1);
+    int[] numArray1 = GlobalData.GetOndayFortune(fortuneArray2, GlobalData.fo_date[1].Day, GlobalData.SignType, GlobalData.FORTUNE_TOMORROW);
     GlobalData.fo_Fortune[1, 0] = numArray1[0];
     GlobalData.fo_Fortune[1, 1] = numArray1[1];
     GlobalData.fo_Fortune[1, 2] = numArray1[2];
@@ -1544,7 +1543,7 @@ public class GlobalData : MonoBehaviour
     string[] strArray = new string[1]{ "0" };
     if (fo.IndexOf(month.ToString()) == -1)
       return strArray;
-    return GlobalData.StringToArrayString(fo.Split('=')[1]);
+    return GlobalData.StringToArrayString(fo.Split(GlobalData.DELIM_WARD)[1]);
   }
 
   /// <summary>
@@ -1702,8 +1701,8 @@ public class GlobalData : MonoBehaviour
     if (GlobalData.nekoDataList[index].GetThisTimeFlag())
       return;
     int count = GlobalData.nekoDataList[index].GetNekoNum() + 1;
-    if (count > 999)
-      count = 999;
+    if (count > GlobalData.GETTING_CAT_MAX)
+      count = GlobalData.GETTING_CAT_MAX;
     GlobalData.nekoDataList[index].SetNekoNum(count);
     GlobalData.nekoDataList[index].SetThisTimeFlag(true);
     DateTime[] firstDates = new DateTime[GlobalData.nekoDataList.Length];
@@ -1782,13 +1781,13 @@ public class GlobalData : MonoBehaviour
     switch (rarity)
     {
       case GlobalData.CAT_RARITY.NORMAL:
-        maxWin = 6;
+        maxWin = (int) CommonData.CAT_SUCCESSWIN.NORMAL_HIGH;
         // This forces a normal cat draw as if the streak were 1, with a sure hit.
         if (flag)
           successionWin = 1;
         if (successionWin <= maxWin)
         {
-          probRange = CommonData.GetNekoNProbOne(successionWin - 1, GlobalData.GetTypeFortune(0, 0) - 1);
+          probRange = CommonData.GetNekoNProbOne(successionWin - 1, GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_LOVE) - 1);
           int random = GlobalData.GetRandom(probRange);
           if (flag)
             random = 0;
@@ -1802,11 +1801,11 @@ public class GlobalData : MonoBehaviour
         }
         break;
       case GlobalData.CAT_RARITY.RARE:
-        minWin = 3;
-        maxWin = 8;
+        minWin = (int) CommonData.CAT_SUCCESSWIN.RARE_LOW;
+        maxWin = (int) CommonData.CAT_SUCCESSWIN.RARE_HIGH;
         if (minWin <= successionWin && successionWin <= maxWin)
         {
-          probRange = CommonData.GetNekoRProbOne(successionWin - minWin, GlobalData.GetTypeFortune(0, 0) - 1);
+          probRange = CommonData.GetNekoRProbOne(successionWin - minWin, GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_LOVE) - 1);
           int random = GlobalData.GetRandom(probRange);
           if (random < hitLimit)
           {
@@ -1816,11 +1815,11 @@ public class GlobalData : MonoBehaviour
         }
         break;
       case GlobalData.CAT_RARITY.SUPERRARE:
-        minWin = 5;
-        maxWin = 10;
+        minWin = (int) CommonData.CAT_SUCCESSWIN.SUPERRARE_LOW;
+        maxWin = (int) CommonData.CAT_SUCCESSWIN.SUPERRARE_HIGH;
         if (minWin <= successionWin && successionWin <= maxWin)
         {
-          probRange = CommonData.GetNekoSRProbOne(successionWin - minWin, GlobalData.GetTypeFortune(0, 0) - 1);
+          probRange = CommonData.GetNekoSRProbOne(successionWin - minWin, GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_LOVE) - 1);
           int random = GlobalData.GetRandom(probRange);
           if (random < hitLimit)
           {
@@ -1864,39 +1863,39 @@ public class GlobalData : MonoBehaviour
           case 31:
             if (id == 17)
             {
-              probRange = 96;
-              minWin = 7;
-              maxWin = 8;
+              probRange = (int) CommonData.CAT_LEGEND_PROB.CAT017;
+              minWin = (int) CommonData.CAT_SUCCESSWIN.CAT017_LOW;
+              maxWin = (int) CommonData.CAT_SUCCESSWIN.CAT017_HIGH;
             }
             else if (id == 18)
             {
-              probRange = 24;
-              minWin = 9;
-              maxWin = 10;
+              probRange = (int) CommonData.CAT_LEGEND_PROB.CAT018;
+              minWin = (int) CommonData.CAT_SUCCESSWIN.CAT018_LOW;
+              maxWin = (int) CommonData.CAT_SUCCESSWIN.CAT018_HIGH;
             }
             else if (id == 19)
             {
-              probRange = 8;
-              minWin = 10;
-              maxWin = 10;
+              probRange = (int) CommonData.CAT_LEGEND_PROB.CAT019;
+              minWin = (int) CommonData.CAT_SUCCESSWIN.CAT019_LOW;
+              maxWin = (int) CommonData.CAT_SUCCESSWIN.CAT019_HIGH;
             }
             else if (id == 29)
             {
-              probRange = 8;
-              minWin = 10;
-              maxWin = 10;
+              probRange = (int) CommonData.CAT_LEGEND_PROB.CAT029;
+              minWin = (int) CommonData.CAT_SUCCESSWIN.CAT029_LOW;
+              maxWin = (int) CommonData.CAT_SUCCESSWIN.CAT029_HIGH;
             }
             else if (id == 30)
             {
-              probRange = 8;
-              minWin = 10;
-              maxWin = 10;
+              probRange = (int) CommonData.CAT_LEGEND_PROB.CAT030;
+              minWin = (int) CommonData.CAT_SUCCESSWIN.CAT030_LOW;
+              maxWin = (int) CommonData.CAT_SUCCESSWIN.CAT030_HIGH;
             }
             else if (id == 31)
             {
-              probRange = 8;
-              minWin = 12;
-              maxWin = 12;
+              probRange = (int) CommonData.CAT_LEGEND_PROB.CAT031;
+              minWin = (int) CommonData.CAT_SUCCESSWIN.CAT031_LOW;
+              maxWin = (int) CommonData.CAT_SUCCESSWIN.CAT031_HIGH;
             }
             if (minWin <= successionWin && successionWin <= maxWin)
             {
@@ -1937,7 +1936,7 @@ public class GlobalData : MonoBehaviour
     if (ownedCount >= 32)
       ownedCount = 32;
     int drawnCount = 0;
-    int[] drawnIds = new int[5];
+    int[] drawnIds = new int[GlobalData.GET_ALREADYCAT_MAX];
     for (int draw = 0; draw < GlobalData.GET_ALREADYCAT_MAX; ++draw)
     {
       int column = draw;
@@ -2039,7 +2038,7 @@ public class GlobalData : MonoBehaviour
 
   public static void SendTwitter(string argMessage, string argUrl, string argTexture)
   {
-    string message = argMessage + "\n\nダウンロードはコチラから！\nhttp://goo.gl/LKeEu1";
+    string message = argMessage + "\n\nダウンロードはコチラから！\n" + GlobalData.TOP_LINK_URL_TWITTER;
     PostTwitterAndroid.TwitterShareStart(message, argUrl, null);
   }
 
@@ -2054,8 +2053,8 @@ public class GlobalData : MonoBehaviour
     if (saved.CompareTo("0") == 0)
     {
       string joined = string.Empty;
-      playTimes = new string[20];
-      for (int index = 0; index < 20; ++index)
+      playTimes = new string[GlobalData.UNITYADS_HINT_SIZE];
+      for (int index = 0; index < GlobalData.UNITYADS_HINT_SIZE; ++index)
       {
         joined = joined + "," + "0";
         playTimes[index] = "0";
@@ -2065,10 +2064,10 @@ public class GlobalData : MonoBehaviour
     else
     {
       string[] savedPlayTimes = GlobalData.StringToArrayString(saved);
-      if (savedPlayTimes.Length != 20)
+      if (savedPlayTimes.Length != GlobalData.UNITYADS_HINT_SIZE)
       {
         string joined = string.Empty;
-        for (int index = 0; index < 20; ++index)
+        for (int index = 0; index < GlobalData.UNITYADS_HINT_SIZE; ++index)
         {
           if (index < savedPlayTimes.Length)
             joined = joined + "," + savedPlayTimes[index];
@@ -2216,7 +2215,7 @@ public class GlobalData : MonoBehaviour
     bool flag = true;
     if (time.Ticks > 0L)
     {
-      long allowedTicks = 3000000000;
+      long allowedTicks = GlobalData.SYSTEM_DIFFERENCE_TIME * GlobalData.LONG_CULC_TIMER;
       if (-allowedTicks > nowTimeDateTime.Ticks - time.Ticks || nowTimeDateTime.Ticks - time.Ticks > allowedTicks)
         flag = false;
     }
