@@ -199,7 +199,7 @@ public class DialogBox : MonoBehaviour {
 		//F=============================================================
 		"動画の再生に失敗しました" ,
 		"動画が最後まで\n再生されなかったため、\nハート数は増えません。" ,
-		"現在動画を視聴することは\n" + "できません。\n" + "視聴できる回数は\n24時間で最大" + 20 + "回です。\n" + "回復まで " + "<A>" ,
+		"現在動画を視聴することは\n" + "できません。\n" + "視聴できる回数は\n24時間で最大" + GlobalData.UNITYADS_HINT_SIZE + "回です。\n" + "回復まで " + "<A>" ,
 		"動画再生が可能になりました。" ,
 		//F=============================================================
 		//アプリ動作関係
@@ -440,9 +440,9 @@ public class DialogBox : MonoBehaviour {
 			// other value must parse as an integer step, which is shifted by one past the empty
 			// entry at index 0. For example, "0" gives TUTORIAL_MESSAGE01 and "5" gives
 			// TUTORIAL_MESSAGE06.
-			if(arr[0].Equals("leftout")){
+			if(arr[0].Equals(GlobalData.FIRSTPLAY_LEFTOUT)){
 				num = (int)MessageType.TUTORIAL_MESSAGE02_OUT;
-			}else if(arr[0].Equals("rightout")){
+			}else if(arr[0].Equals(GlobalData.FIRSTPLAY_RIGHTOUT)){
 				num = (int)MessageType.TUTORIAL_MESSAGE04_OUT;
 			}else{
 				num = int.Parse(arr[0]) + 1;
@@ -460,9 +460,9 @@ public class DialogBox : MonoBehaviour {
 			SetDialogType ( DialogWakuType.WINDOW2_OK , tempStr);
 			break;
 		case DialogType.HEART_OVER:
-			// The caller's arr is ignored here. The limit shown in the text is always 999.
+			// The caller's arr is ignored here. The limit shown in the text is always HEART_BUY_MAX.
 			arr = new string[1];
-			arr[0] = 999.ToString();
+			arr[0] = GlobalData.HEART_BUY_MAX.ToString();
 			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.HEART_OVER] , arr );
 			SetDialogType ( DialogWakuType.WINDOW2_OK , tempStr);
 			break;
@@ -489,8 +489,8 @@ public class DialogBox : MonoBehaviour {
 			SetDialogType ( DialogWakuType.BUY_FIRST , tempStr);
 			//焚くメッセージ表示
 			for(int i=0;i<StoreSetting.GetStoreItemLength();i++){
-				m_buyWindowObject[1+i].GetComponent<Text>().text = "×"+GlobalData.BuyItemNum[(i+1)];
-				m_buyWindowObject[9+i].GetComponent<Text>().text = GlobalData.BuyItemPrice[(i+1)];
+				m_buyWindowObject[(int)BuyWindowObject.HEART_TEXT1+i].GetComponent<Text>().text = "×"+GlobalData.BuyItemNum[(i+1)];
+				m_buyWindowObject[(int)BuyWindowObject.BTN_TEXT1+i].GetComponent<Text>().text = GlobalData.BuyItemPrice[(i+1)];
 			}
 
 			// The price buttons are re-enabled every time the shop opens, undoing the lock set

@@ -378,7 +378,7 @@ public class FortuneMain : MonoBehaviour
             {
                 tFaceIndex = 2;
             }
-            else if (tRateFortune <= STAR_MONEY)
+            else if (tRateFortune <= 10)
             {
                 tFaceIndex = 3;
             }

@@ -12,7 +12,7 @@ public class GameMain : MonoBehaviour{
 		 DEBUG_TEXT_HUSUMA	//ガチャ文字(GUIDebugHSMText)
 	}
 
-	int[] getNeko = new int[5];
+	int[] getNeko = new int[GlobalData.GET_ALREADYCAT_MAX];
 
 	string bgmName;
 	IMobileManager imManager = IMobileManager.GetInstance();
@@ -393,7 +393,7 @@ public class GameMain : MonoBehaviour{
 
 		//ダイアログの初期化
 		m_dialogBox.GetComponent<DialogBox>().DialogInit();
-		if(GlobalData.GetFirstPlayFlag() == 0 || GlobalData.GetFirstPlayFlag() == 3){
+		if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_SETLEFT || GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_SETRIGHT){
 			m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.TUTOLIAL_WINDOW, new string[]{GlobalData.GetFirstPlayFlag().ToString()});
 
 			GlobalData.AddFirstPlayFlag();
@@ -488,7 +488,7 @@ public class GameMain : MonoBehaviour{
 					if(_pos.y == defTakasaPoint.y){
 						m_coinObject[i].SetActive(false);
 						if(i == COIN_ANIMATION-1){
-							if(GlobalData.GetFirstPlayFlag() == 2 || GlobalData.GetFirstPlayFlag() == 4){
+							if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_1STRESULTMES || GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_2NDRESULTMES){
 								m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.TUTOLIAL_WINDOW, new string[]{GlobalData.GetFirstPlayFlag().ToString()});
 								GlobalData.AddFirstPlayFlag();
 							}
@@ -645,14 +645,14 @@ public class GameMain : MonoBehaviour{
 			}else if(no == DialogBox.DialogType.TUTOLIAL_WINDOW){
 				// The tutorial moves on through first-play flags: 1 and 5 open the next page, 3
 				// restarts the game scene, and 6 returns to the title.
-				if(GlobalData.GetFirstPlayFlag() == 1 || GlobalData.GetFirstPlayFlag() == 5){
+				if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_SETLEFT2 || GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_2NDRESULTMES2){
 					m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.TUTOLIAL_WINDOW, new string[]{GlobalData.GetFirstPlayFlag().ToString()});
 
 					//	ダイアログ表示経過を進める
 					GlobalData.AddFirstPlayFlag();
-				}else if(GlobalData.GetFirstPlayFlag() == 3){
+				}else if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_SETRIGHT){
 					MoveScene(GlobalData.GD_SCENE_NUMBER.GAMESCENE);
-				}else if(GlobalData.GetFirstPlayFlag() == 6){
+				}else if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_END){
 					MoveScene(GlobalData.GD_SCENE_NUMBER.TITLESCENE);
 				}
 			}
@@ -675,9 +675,9 @@ public class GameMain : MonoBehaviour{
 		case DialogBox.DialogButtonType.EVENT_BUY2:
 		case DialogBox.DialogButtonType.EVENT_BUY3:
 		case DialogBox.DialogButtonType.EVENT_BUY4:
-			// The purchase buttons map to store item indexes by (int)type - 6. This needs
-			// EVENT_BUY1 to EVENT_BUY4 to stay consecutive and keep their enum values.
-			itemId =  StoreSetting.GetStoreItemId((int)type - 6);
+			// The purchase buttons map to store item indexes by their offset from EVENT_BUY1. This
+			// needs EVENT_BUY1 to EVENT_BUY4 to stay consecutive.
+			itemId =  StoreSetting.GetStoreItemId((int)type - (int)DialogBox.DialogButtonType.EVENT_BUY1);
 			Debug.Log("bType:" + type + "   itemID:" + itemId);
 			m_storeManager.GetComponent<StoreManager>().PurchaseProduct(itemId);
 			break;
@@ -731,9 +731,9 @@ public class GameMain : MonoBehaviour{
 		Debug.Log ("GlobalData.GetFirstPlayFlag()after=" + GlobalData.GetFirstPlayFlag());
 
 		// チュートリアル中は正解を固定する
-		if(GlobalData.GetFirstPlayFlag() == 0){
+		if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_SETLEFT){
 			nowSuccess = HUSUMA_LEFT;
-		}else if(GlobalData.GetFirstPlayFlag() == 3){
+		}else if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_SETRIGHT){
 			nowSuccess = HUSUMA_RIGHT;
 		}
 
@@ -873,13 +873,13 @@ public class GameMain : MonoBehaviour{
 		}
 		
 		// チュートリアル中に正解以外を選んだ場合
-		if(GlobalData.GetFirstPlayFlag() < 5 && nowSelectH != nowSuccess){
+		if(GlobalData.GetFirstPlayFlag() < GlobalData.FIRSTPLAY_2NDRESULTMES2 && nowSelectH != nowSuccess){
 			nowSelectH = HUSUMA_NON;
 			string[] stringTop = new string[1];
-			if(GlobalData.GetFirstPlayFlag() == 2){
-				stringTop[0] = "leftout";
-			}else if(GlobalData.GetFirstPlayFlag() == 4){
-				stringTop[0] = "rightout";
+			if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_1STRESULTMES){
+				stringTop[0] = GlobalData.FIRSTPLAY_LEFTOUT;
+			}else if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_2NDRESULTMES){
+				stringTop[0] = GlobalData.FIRSTPLAY_RIGHTOUT;
 			}
 			
 			GlobalData.SoundPlay(GlobalData.BGM_TYPE.SE_CANSEL);
@@ -962,7 +962,7 @@ public class GameMain : MonoBehaviour{
 			nowAddCoin = CulcCoin(); 
 			GlobalData.AddGmCoin(nowAddCoin);
 			
-			getNeko = new int[5];
+			getNeko = new int[GlobalData.GET_ALREADYCAT_MAX];
 			GameLotteryCat();
 
 			// Cat ids are 1-based, and 0 means none, so the list index is id - 1. The rarity
@@ -993,8 +993,8 @@ public class GameMain : MonoBehaviour{
 			
 			// Exp values use 1000 as the base of 100%. For example, an exp of 1150 is shown as a
 			// 15% bonus.
-			lastHigherExp = (GetMaxSuccessExp() - 1000) / 10.0f;
-			lastCoinExp = (GetTotalPlayNumExp() -1000) / 10.0f;
+			lastHigherExp = (GetMaxSuccessExp() - CommonData.RES_EXP_DIVISION) / 10.0f;
+			lastCoinExp = (GetTotalPlayNumExp() - CommonData.RES_EXP_DIVISION) / 10.0f;
 			
 			lastGetCat = GlobalData.GetGmNewCat();
 			
@@ -1040,8 +1040,8 @@ public class GameMain : MonoBehaviour{
 			m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition -= new Vector3(setScaleX, 0.0f, 0.0f);
 			
 			Vector3 workScaleX = m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition;
-			if(workScaleX.x <= -96.0f){
-				m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition = new Vector3(-96.0f, 0.0f, 0.0f);
+			if(workScaleX.x <= -HUSUMA_SET_MAX_X){
+				m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition = new Vector3(-HUSUMA_SET_MAX_X, 0.0f, 0.0f);
 			}
 
 			m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].transform.localPosition -= new Vector3(HUSUMA_NONSELECT_MAX_X, 0.0f, 0.0f);
@@ -1160,7 +1160,7 @@ public class GameMain : MonoBehaviour{
 			
 			// During tutorial flags 2 and 4 the OK button is hidden. Those tutorial steps go on
 			// through their own dialog instead.
-			if(GlobalData.GetFirstPlayFlag() == 2 || GlobalData.GetFirstPlayFlag() == 4){
+			if(GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_1STRESULTMES || GlobalData.GetFirstPlayFlag() == GlobalData.FIRSTPLAY_2NDRESULTMES){
 				m_gameMainObject[(int)GameMainObjectType.RESULT_OK_BUTTON].SetActive(false);
 			}
 			
@@ -1235,7 +1235,7 @@ public class GameMain : MonoBehaviour{
 	/// </summary>
 	public void GameLotteryCat()
 	{
-		getNeko = new int[5];
+		getNeko = new int[GlobalData.GET_ALREADYCAT_MAX];
 
 		//	取得済みの猫
 		int[] barnNekome = GlobalData.StringToArrayInt(GlobalData.GetSaveGettingCat());
@@ -1245,22 +1245,22 @@ public class GameMain : MonoBehaviour{
 		{
 			// The first three draws follow tutorial flags 1, 2 and 4 and always use NORMAL rarity.
 			// After that, rarities are tried from LEGEND down to NORMAL until one returns a cat.
-			if(GlobalData.CheckTutorialFlag(4) == false)
+			if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_6THWIN) == false)
 			{
-				if(GlobalData.CheckTutorialFlag(1) == false)
+				if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_FIRSTWIN) == false)
 				{
 					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, true);
-					GlobalData.OnTutorialFlag(1);
+					GlobalData.OnTutorialFlag(GlobalData.TUTORIALFLAG_FIRSTWIN);
 
-				}else if(GlobalData.CheckTutorialFlag(2) == false)
+				}else if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_4THWIN) == false)
 				{
 					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, true);
-					GlobalData.OnTutorialFlag(2);
+					GlobalData.OnTutorialFlag(GlobalData.TUTORIALFLAG_4THWIN);
 
-				}else if(GlobalData.CheckTutorialFlag(4) == false)
+				}else if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_6THWIN) == false)
 				{
 					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, true);
-					GlobalData.OnTutorialFlag(4);
+					GlobalData.OnTutorialFlag(GlobalData.TUTORIALFLAG_6THWIN);
 				}
 				
 			}else{
@@ -1313,17 +1313,17 @@ public class GameMain : MonoBehaviour{
 	private float CulcCoin()
 	{
 		int setw = GlobalData.GetGmSuccessionWin();
-		if(setw > HUSUMA_SET_SCALE_FRAME){
-			setw = HUSUMA_SET_SCALE_FRAME;
+		if(setw > CommonData.RES_COIN_SUCCESSWINMAX){
+			setw = CommonData.RES_COIN_SUCCESSWINMAX;
 		}
 
-		float moneyLPart = GlobalData.GetRandom(256) / 10.0f;
+		float moneyLPart = GlobalData.GetRandom(CommonData.RES_RANDOM_COIN) / 10.0f;
 		float moneyRPart = 0.0f;
 		
 		int binBorder = GlobalData.GetRandom(256);
 		int sumBoader = 0;
 		
-		int systemNum = GlobalData.GetTypeFortune(0, 2);
+		int systemNum = GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_MONEY);
 		int[,] moneyProbArray = CommonData.GetMoneyLuckProb();
 		
 		// This is a weighted pick from row systemNum - 1. The weights are summed until the random
@@ -1338,12 +1338,12 @@ public class GameMain : MonoBehaviour{
 		}
 		
 		int exp = GetTotalPlayNumExp();
-		float doubleMoney = (10.0f + moneyLPart) * ( 4 + setw) * moneyRPart;
+		float doubleMoney = (CommonData.RES_BASE_COIN + moneyLPart) * (CommonData.RES_COIN_ADDWIN + setw) * moneyRPart;
 		// Each part is rounded through the coin display string, so the added amount matches what
 		// the player sees.
 		doubleMoney = float.Parse(GlobalData.DrawCoinString(doubleMoney));
 		
-		float bonusExp= (doubleMoney) * (exp - 1000) / 1000; 
+		float bonusExp= (doubleMoney) * (exp - CommonData.RES_EXP_DIVISION) / CommonData.RES_EXP_DIVISION; 
 		bonusExp = float.Parse(GlobalData.DrawCoinString(bonusExp));
 		
 		float result = doubleMoney + bonusExp;
@@ -1361,13 +1361,13 @@ public class GameMain : MonoBehaviour{
 	private float CulcTakasa()
 	{
 		int[,] workLuckProbArray = CommonData.GetWorkLuckProb();
-		float moneyLPart = GlobalData.GetRandom(256) / 100.0f;
+		float moneyLPart = GlobalData.GetRandom(CommonData.RES_RANDOM_HIGHER) / 100.0f;
 		float moneyRPart = 0.0f;
 		
 		int binBorder = GlobalData.GetRandom(256);
 		int sumBoader = 0;
 		
-		int systemNum = GlobalData.GetTypeFortune(0, 1);
+		int systemNum = GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_WORK);
 
 		for(int y = 0 ; y < workLuckProbArray.GetLength(1) ; y++){
 			sumBoader += workLuckProbArray[systemNum-1, y];
@@ -1379,9 +1379,9 @@ public class GameMain : MonoBehaviour{
 		}
 		
 		int exp = GetMaxSuccessExp();
-		float doubleMoney = (2.0f + moneyLPart) * moneyRPart;
-		float normalExp = doubleMoney * exp / 1000;
-		float bonusExp= doubleMoney * (exp - 1000) / 1000; 
+		float doubleMoney = (CommonData.RES_BASE_HIGHER + moneyLPart) * moneyRPart;
+		float normalExp = doubleMoney * exp / CommonData.RES_EXP_DIVISION;
+		float bonusExp= doubleMoney * (exp - CommonData.RES_EXP_DIVISION) / CommonData.RES_EXP_DIVISION; 
 		
 		GlobalData.AddHigherBonus(bonusExp);
 
@@ -1438,7 +1438,7 @@ public class GameMain : MonoBehaviour{
 	public bool CallReward()
 	{
 		bool result = false;
-		for(int i = 0 ; i < 6 ; i++)
+		for(int i = 0 ; i < (int)GlobalData.RewardType.REWARD_MAX ; i++)
 		{
 			if(rewardArr[i] == true)
 			{
@@ -1570,8 +1570,9 @@ public class GameMain : MonoBehaviour{
 		GlobalData.SetUnityAdsMoviePlayTime(GlobalData.GetNowTimeDateTime());
 
 		int heart = 0;
-		// A finished ad grants 5 hearts. The dialog shows the value that AddHeartNum returns.
-		heart = GlobalData.AddHeartNum(5);
+		// A finished ad grants UNITYADS_ADDHEART hearts. The dialog shows the value that AddHeartNum
+		// returns.
+		heart = GlobalData.AddHeartNum(GlobalData.UNITYADS_ADDHEART);
 
 		m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.HEART_GET, new string[]{heart.ToString()});
 		GlobalData.CheckSystemTimer();

@@ -104,7 +104,7 @@ public class NcmbDataStore : MonoBehaviour
                         Debug.Log("リストあり");
                         NCMBObject obj = objectList[0];
 
-                        m_forTune = obj["month"].ToString() + '=' + obj["fortune"].ToString();
+                        m_forTune = obj["month"].ToString() + GlobalData.DELIM_WARD + obj["fortune"].ToString();
 
                         errorCount = 0;
                         connectState = CONNECT_STATE.CONNECT_END;

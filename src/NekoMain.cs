@@ -52,16 +52,16 @@ public class NekoMain : MonoBehaviour {
 		// Clears the OnAutoMoveEnd callbacks so a finishing scroll cannot call ChangeNextPage
 		// while the scene unloads.
 		for (int i = 0; i < rarityNum.Length; i++) {
-			m_gameMainObject[0+i].GetComponent<NekoScroll>().OnAutoMoveEnd = null;
+			m_gameMainObject[(int)NekoMainObjectType.NEKOPANEL_N+i].GetComponent<NekoScroll>().OnAutoMoveEnd = null;
 		}
 	}
 	
 	//指定シーンに移動する用データ
 	private void MoveScene(GlobalData.GD_SCENE_NUMBER num)
 	{
-		// Scene number 0 triggers the daily-data check; if it returns false the load scene is
+		// The title scene triggers the daily-data check; if it returns false the load scene is
 		// opened instead.
-		if ((int)num == 0) {
+		if (num == GlobalData.GD_SCENE_NUMBER.TITLESCENE) {
 			//ログインデータの見直し-----
 			if (GlobalData.UpdateDailyData () == false) {
 				//メンテナンスバージョンならロードシーンへ移行
@@ -249,9 +249,9 @@ public class NekoMain : MonoBehaviour {
 		for(int i=0;i<rarityNum.Length;i++){
 			// Ceiling division by nine cells per page: 20 cats gives 2 + 1 = 3 pages; 0 cats gives
 			// 0 pages.
-			int pNum = rarityNum[i]/9;
+			int pNum = rarityNum[i]/NEKO_PAGE_STATE_NUM;
 			//余り計算
-			if(rarityNum[i]%9!=0)pNum+=1;
+			if(rarityNum[i]%NEKO_PAGE_STATE_NUM!=0)pNum+=1;
 			//リストにセット
 			pageMaxArr[i] = pNum;
 			// Running start index of each rarity in m_nekoObject: page counts 3,2,1,1 give starts

@@ -179,7 +179,7 @@ public class TitleMain : MonoBehaviour {
 		ClickEventDialog();
 		
 		// ハートが最大でない間の回復残り時間表示
-		if((GlobalData.GetHeartNum() <= 10)&&(GlobalData.GetSystemTimeErrorFlag())&&(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.MESSAGE_NON)){
+		if((GlobalData.GetHeartNum() <= GlobalData.DEFAULT_HEARTNUM)&&(GlobalData.GetSystemTimeErrorFlag())&&(m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag()==DialogBox.DialogType.MESSAGE_NON)){
 			// ハートの回復時間を取得して
 			string recoveryString2 = GlobalData.GetRecoveryTimeString2();
 			// 文字として表示する
@@ -190,7 +190,7 @@ public class TitleMain : MonoBehaviour {
 				DrawHeart();
 			}
 			// ハートが最大になっていたら、文字もリセットする
-			if(GlobalData.GetHeartNum() >= 10){
+			if(GlobalData.GetHeartNum() >= GlobalData.DEFAULT_HEARTNUM){
 				recoveryString2 = string.Empty;
 			}
 			// 文字として表示する
@@ -340,7 +340,7 @@ public class TitleMain : MonoBehaviour {
 			// デバッグ画面を表示する
 			m_debugObject[(int)DebugObject.DEBUG_SET].SetActive(true);
 			// バージョン名を表示する
-			m_debugObject[(int)DebugObject.VERSION_TEXT].GetComponent<Text>().text = "Ver:0.0.47";
+			m_debugObject[(int)DebugObject.VERSION_TEXT].GetComponent<Text>().text = "Ver:" + GlobalData.VERSION_TEXT;
 			// 日付情報を表示する
 			m_debugObject[(int)DebugObject.HUSUMA_TEXT].GetComponent<Text>().text = dayNameList[GlobalData.debugHusumaState];
 			// 運勢情報を表示する
@@ -371,8 +371,8 @@ public class TitleMain : MonoBehaviour {
 		case TitleEventType.EVENT_DEBUG_ALLDELETE:
 			GlobalData.DeleteAllData();
 			// 初期化
-			GlobalData.SetSaveFortuneData(0, "0");
-			GlobalData.SetSaveFortuneData(1, "0");
+			GlobalData.SetSaveFortuneData(GlobalData.FORTUNE_THIS_MONTH, "0");
+			GlobalData.SetSaveFortuneData(GlobalData.FORTUNE_NEXT_MONTH, "0");
 			// タイトルに記載するハートの数字も初期化する必要がある
 			FirstState();
 			DrawHeart();
@@ -382,7 +382,7 @@ public class TitleMain : MonoBehaviour {
 			break;
 		case TitleEventType.EVENT_DEBUG_HUSUMA:
 			GlobalData.debugHusumaState += 1;
-			if(GlobalData.debugHusumaState >= 4){
+			if(GlobalData.debugHusumaState >= (int)GlobalData.DebugHusumaSetting.MAX){
 				GlobalData.debugHusumaState = 0;
 			}
 			m_debugObject[(int)DebugObject.HUSUMA_TEXT].GetComponent<Text>().text = dayNameList[GlobalData.debugHusumaState];
@@ -421,7 +421,7 @@ public class TitleMain : MonoBehaviour {
 				GlobalData.AddHeartNum(10);
 			} else {
 				// MAXなら999までかさ増しする
-				GlobalData.AddHeartNum(999 - GlobalData.GetHeartNum());
+				GlobalData.AddHeartNum(GlobalData.HEART_BUY_MAX - GlobalData.GetHeartNum());
 			}
 			// ハートのラベルを取得して表示する
 			m_debugObject[(int)DebugObject.HEART_TEXT].GetComponent<Text>().text = string.Empty + GlobalData.GetHeartNum();
@@ -531,7 +531,7 @@ public class TitleMain : MonoBehaviour {
 		case DialogBox.DialogButtonType.EVENT_BUY3:
 		case DialogBox.DialogButtonType.EVENT_BUY4:
 			// EVENT_BUY1～4
-			bType = (int)buttonType - 6;
+			bType = (int)buttonType - (int)DialogBox.DialogButtonType.EVENT_BUY1;
 			productID = StoreSetting.GetStoreItemId(bType);
 			Debug.Log("bType:" + buttonType + "   itemID:" + productID);
 			// 選択したボタンによって購入する商品を決定する
@@ -598,7 +598,7 @@ public class TitleMain : MonoBehaviour {
 	/// </summary>
 	private void DrawHeart(){
 		drawHeartNum = 0;
-		for(int n=0; n<10; n++){
+		for(int n=0; n<GlobalData.DEFAULT_DRAWHEART; n++){
 			// 規定数に合わせて、ハートの描画を行う
 			if(n < GlobalData.GetHeartNum()){
 				m_gameMainObject[(int)TitleMainObjectType.HEART1 + n].GetComponent<Image>().sprite = m_spriteList[HEART_ON];
@@ -610,7 +610,7 @@ public class TitleMain : MonoBehaviour {
 		}
 		
 		// ハートの10越えて増えた分を獲得して
-		int plusHeart = GlobalData.GetHeartNum()-10;
+		int plusHeart = GlobalData.GetHeartNum()-GlobalData.DEFAULT_HEARTNUM;
 		string heartString = string.Empty;
 		// ハートが１０を超えている数量が、ある場合に、ハートの後に追加数を表示する
 		if(plusHeart>0){
@@ -719,7 +719,7 @@ public class TitleMain : MonoBehaviour {
 		// とりあえず加算する前のハート数を0で初期化しておく
 		int num = 0;
 		// ハートを指定数追加する。
-		num = GlobalData.AddHeartNum(5);
+		num = GlobalData.AddHeartNum(GlobalData.UNITYADS_ADDHEART);
 		m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.HEART_GET, new string[]{num.ToString()});
 		// システム時刻が正しいかどうかの判定してからハート更新後のデータを反映する
 		GlobalData.CheckSystemTimer();
