@@ -425,14 +425,14 @@ public class DialogBox : MonoBehaviour {
 		string[] arr2;
 		switch ( type ) {
 		case DialogType.SIGN_CONFIRM:
-			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.SIGN_CONFIRM] , arr );
+			tempStr = GlobalData.ReplaceString ( MessageString[(int)MessageType.SIGN_CONFIRM] , arr );
 			SetDialogType ( DialogWakuType.WINDOW1_YES , tempStr );
 			break;
 		case DialogType.ALLDELETE_CONFIRM:
-			SetDialogType ( DialogWakuType.WINDOW1_YES , (string)MessageString[(int)MessageType.ALLDELETE_CONFIRM]);
+			SetDialogType ( DialogWakuType.WINDOW1_YES , MessageString[(int)MessageType.ALLDELETE_CONFIRM]);
 			break;
 		case DialogType.ALLDELETE_COMPLETE:
-			SetDialogType ( DialogWakuType.WINDOW2_OK , (string)MessageString[(int)MessageType.ALLDELETE_COMPLETE]);
+			SetDialogType ( DialogWakuType.WINDOW2_OK , MessageString[(int)MessageType.ALLDELETE_COMPLETE]);
 			break;
 		case DialogType.TUTOLIAL_WINDOW:
 			num = 0;
@@ -447,45 +447,45 @@ public class DialogBox : MonoBehaviour {
 			}else{
 				num = int.Parse(arr[0]) + 1;
 			}
-			SetDialogType ( DialogWakuType.WINDOW2_OK ,(string)MessageString[num]);
+			SetDialogType ( DialogWakuType.WINDOW2_OK ,MessageString[num]);
 			break;
 
 		case DialogType.HEART_ZERO:
-			SetDialogType ( DialogWakuType.HEART_ZERO ,(string)MessageString[(int)MessageType.HEART_ZERO]);
+			SetDialogType ( DialogWakuType.HEART_ZERO ,MessageString[(int)MessageType.HEART_ZERO]);
 			//テキストに回復カウンターを入れておく
 			m_dialogObject[(int)DialogObjectType.TEXT1].GetComponent<Text>().text = GlobalData.ReplaceString (MessageString[(int)MessageType.HEART_RECOVERY] , new string[1]{GlobalData.GetRecoveryTimeString2()});
 			break;
 		case DialogType.HEART_GET:
-			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.HEART_GET] , arr );
+			tempStr = GlobalData.ReplaceString ( MessageString[(int)MessageType.HEART_GET] , arr );
 			SetDialogType ( DialogWakuType.WINDOW2_OK , tempStr);
 			break;
 		case DialogType.HEART_OVER:
 			// The caller's arr is ignored here. The limit shown in the text is always HEART_BUY_MAX.
 			arr = new string[1];
 			arr[0] = GlobalData.HEART_BUY_MAX.ToString();
-			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.HEART_OVER] , arr );
+			tempStr = GlobalData.ReplaceString ( MessageString[(int)MessageType.HEART_OVER] , arr );
 			SetDialogType ( DialogWakuType.WINDOW2_OK , tempStr);
 			break;
 		case DialogType.UNITYADS_SKIP:
-			SetDialogType ( DialogWakuType.WINDOW2_OK , (string)MessageString[(int)MessageType.UNITYADS_SKIP]);
+			SetDialogType ( DialogWakuType.WINDOW2_OK , MessageString[(int)MessageType.UNITYADS_SKIP]);
 			break;
 		case DialogType.UNITYADS_ERROR:
-			SetDialogType ( DialogWakuType.WINDOW2_ERROR , (string)MessageString[(int)MessageType.UNITYADS_ERROR]);
+			SetDialogType ( DialogWakuType.WINDOW2_ERROR , MessageString[(int)MessageType.UNITYADS_ERROR]);
 			break;
 		case DialogType.UNITYADS_EMPTY_PLAYTIME:
 			arr = new string[1];
 			arr[0] = GlobalData.GetUnityAdsMovieNextPlayTimeString();
-			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.UNITYADS_EMPTY_PLAYTIME] , arr );
+			tempStr = GlobalData.ReplaceString ( MessageString[(int)MessageType.UNITYADS_EMPTY_PLAYTIME] , arr );
 			SetDialogType ( DialogWakuType.WINDOW2_OK , tempStr);
 			break;
 		case DialogType.UNITYADS_RECOVER_PLAYTIME:
-			SetDialogType(DialogWakuType.WINDOW2_ERROR , (string)MessageString[(int)MessageType.UNITYADS_RECOVER_PLAYTIME]);
+			SetDialogType(DialogWakuType.WINDOW2_ERROR , MessageString[(int)MessageType.UNITYADS_RECOVER_PLAYTIME]);
 			break;
 
 		case DialogType.BUY_WINDOW:
 			arr2 = new string[1];
 			arr2[0] = GlobalData.GetHeartNum().ToString();
-			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.HEART_REMAINNUM] , arr2 );
+			tempStr = GlobalData.ReplaceString ( MessageString[(int)MessageType.HEART_REMAINNUM] , arr2 );
 			SetDialogType ( DialogWakuType.BUY_FIRST , tempStr);
 			//焚くメッセージ表示
 			for(int i=0;i<StoreSetting.GetStoreItemLength();i++){
@@ -502,19 +502,19 @@ public class DialogBox : MonoBehaviour {
 			break;
 
 		case DialogType.ITEM_BUY_ERROR:
-			SetDialogType(DialogWakuType.WINDOW2_OK,(string)MessageString[(int)MessageType.ITEM_BUY_ERROR]);
+			SetDialogType(DialogWakuType.WINDOW2_OK,MessageString[(int)MessageType.ITEM_BUY_ERROR]);
 			break;
 		case DialogType.ITEM_BUY_CANSEL:
-			SetDialogType(DialogWakuType.WINDOW2_OK, (string)MessageString[(int)MessageType.ITEM_BUY_CANSEL]);
+			SetDialogType(DialogWakuType.WINDOW2_OK, MessageString[(int)MessageType.ITEM_BUY_CANSEL]);
 			break;
 		case DialogType.APPLI_QUIT:
-			SetDialogType ( DialogWakuType.WINDOW1_YES , (string)MessageString[(int)MessageType.APPLI_QUIT]);
+			SetDialogType ( DialogWakuType.WINDOW1_YES , MessageString[(int)MessageType.APPLI_QUIT]);
 			break;
 		case DialogType.LOAD_ERROR:
 			SetDialogType ( DialogWakuType.WINDOW2_ERROR , MessageString[(int)MessageType.LOAD_ERROR]);
 			break;
 		case DialogType.IOS_STORE_ERROR:
-			tempStr = GlobalData.ReplaceString ( (string)MessageString[(int)MessageType.IOS_STORE_ERROR] , arr );
+			tempStr = GlobalData.ReplaceString ( MessageString[(int)MessageType.IOS_STORE_ERROR] , arr );
 			SetDialogType ( DialogWakuType.WINDOW2_ERROR , tempStr);
 			break;
 		case DialogType.NTCTIMER_ERROR:

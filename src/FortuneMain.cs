@@ -301,9 +301,9 @@ public class FortuneMain : MonoBehaviour
             // Hides all 15 star slots, five per category.
             for (int i = 0; i < 5; i++)
             {
-                m_starObject[(int)STAR_LOVE + i].SetActive( false);
-                m_starObject[(int)STAR_WORK + i].SetActive(false);
-                m_starObject[(int)STAR_MONEY + i].SetActive(false);
+                m_starObject[STAR_LOVE + i].SetActive( false);
+                m_starObject[STAR_WORK + i].SetActive(false);
+                m_starObject[STAR_MONEY + i].SetActive(false);
             }
 
             m_gameMainObject[(int)FortuneMainObjectType.TWITTER_BUTTON].SetActive(false);
@@ -328,33 +328,33 @@ public class FortuneMain : MonoBehaviour
                 if (i < tFortune[0])
                 {
                     dString[1] += TWITTER_FORTUNE_STAR;
-                    m_starObject[(int)STAR_LOVE + i].SetActive(true);
+                    m_starObject[STAR_LOVE + i].SetActive(true);
                 }
                 else
                 {
-                    m_starObject[(int)STAR_LOVE + i].SetActive(false);
+                    m_starObject[STAR_LOVE + i].SetActive(false);
                 }
 
                 //仕事運.
                 if (i < tFortune[1])
                 {
                     dString[2] += TWITTER_FORTUNE_STAR;
-                    m_starObject[(int)STAR_WORK + i].SetActive(true);
+                    m_starObject[STAR_WORK + i].SetActive(true);
                 }
                 else
                 {
-                    m_starObject[(int)STAR_WORK + i].SetActive(false);
+                    m_starObject[STAR_WORK + i].SetActive(false);
                 }
 
                 //金銭運.
                 if (i < tFortune[2])
                 {
                     dString[3] += TWITTER_FORTUNE_STAR;
-                    m_starObject[(int)STAR_MONEY + i].SetActive(true);
+                    m_starObject[STAR_MONEY + i].SetActive(true);
                 }
                 else
                 {
-                    m_starObject[(int)STAR_MONEY + i].SetActive(false);
+                    m_starObject[STAR_MONEY + i].SetActive(false);
                 }
 
             }

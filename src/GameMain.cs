@@ -744,17 +744,17 @@ public class GameMain : MonoBehaviour{
 		m_gameMainObject[(int)GameMainObjectType.ENGAWA_TSUIKA].transform.localScale = new Vector3(HUSUMA_SCALE, HUSUMA_SCALE, 1.0f);
 
 		m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].transform.localScale = new Vector3(HUSUMA_SCALE, HUSUMA_SCALE, 1.0f);
-		m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].transform.localPosition = new Vector3(HUSUMA_POSITION[(int)HUSUMA_LEFT, (int)HUSUMA_X], HUSUMA_POSITION[(int)HUSUMA_LEFT, (int)HUSUMA_Y], HUSUMA_POSITION[(int)HUSUMA_LEFT, (int)HUSUMA_Z]);
+		m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].transform.localPosition = new Vector3(HUSUMA_POSITION[HUSUMA_LEFT, HUSUMA_X], HUSUMA_POSITION[HUSUMA_LEFT, HUSUMA_Y], HUSUMA_POSITION[HUSUMA_LEFT, HUSUMA_Z]);
 
 		m_gameMainObject[(int)GameMainObjectType.HUSUMA_R].transform.localScale = new Vector3(HUSUMA_SCALE, HUSUMA_SCALE, 1.0f);
-		m_gameMainObject[(int)GameMainObjectType.HUSUMA_R].transform.localPosition = new Vector3(HUSUMA_POSITION[(int)HUSUMA_RIGHT, (int)HUSUMA_X], HUSUMA_POSITION[(int)HUSUMA_RIGHT, (int)HUSUMA_Y], HUSUMA_POSITION[(int)HUSUMA_RIGHT, (int)HUSUMA_Z]);
+		m_gameMainObject[(int)GameMainObjectType.HUSUMA_R].transform.localPosition = new Vector3(HUSUMA_POSITION[HUSUMA_RIGHT, HUSUMA_X], HUSUMA_POSITION[HUSUMA_RIGHT, HUSUMA_Y], HUSUMA_POSITION[HUSUMA_RIGHT, HUSUMA_Z]);
 
 
 		// The half size of one bar is held as [x, y]. It uses the left bar's size for both bars,
 		// scaled by HUSUMA_SCALE, and CheckHusumaTouch relies on it.
 		husumaSizeState = new float[2];
-		husumaSizeState[(int)HUSUMA_Y] = m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].GetComponent<RectTransform>().sizeDelta.y * HUSUMA_SCALE / 2;
-		husumaSizeState[(int)HUSUMA_X] = m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].GetComponent<RectTransform>().sizeDelta.x * HUSUMA_SCALE / 2;
+		husumaSizeState[HUSUMA_Y] = m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].GetComponent<RectTransform>().sizeDelta.y * HUSUMA_SCALE / 2;
+		husumaSizeState[HUSUMA_X] = m_gameMainObject[(int)GameMainObjectType.HUSUMA_L].GetComponent<RectTransform>().sizeDelta.x * HUSUMA_SCALE / 2;
 
 		SetZabutonPosition();
 		m_gameMainObject[(int)GameMainObjectType.ZABUTON_KAGE].SetActive(true);
@@ -770,8 +770,8 @@ public class GameMain : MonoBehaviour{
 
 		m_gameMainObject[(int)GameMainObjectType.KASANE_POINT].GetComponent<Text>().text = GlobalData.ChangeKanSuji(GlobalData.GetGmSuccessionWin());
 
-		m_gameMainObject[(int)GameMainObjectType.TUMI_POINT].GetComponent<Text>().text = GlobalData.DrawHigherString((float)lastTakasa);
-		m_gameMainObject[(int)GameMainObjectType.RYO_POINT].GetComponent<Text>().text = GlobalData.DrawCoinString((float)lastCoin);
+		m_gameMainObject[(int)GameMainObjectType.TUMI_POINT].GetComponent<Text>().text = GlobalData.DrawHigherString(lastTakasa);
+		m_gameMainObject[(int)GameMainObjectType.RYO_POINT].GetComponent<Text>().text = GlobalData.DrawCoinString(lastCoin);
 	}
 	
 	/// <summary>
@@ -786,8 +786,8 @@ public class GameMain : MonoBehaviour{
 		}
 
 		float[] zabutonSizeState = new float[2];
-		zabutonSizeState[(int)HUSUMA_X] = m_gameMainObject[(int)GameMainObjectType.ZABUTON].GetComponent<RectTransform>().sizeDelta.x * m_gameMainObject[(int)GameMainObjectType.ZABUTON].transform.localScale.x / 2.0f;
-		zabutonSizeState[(int)HUSUMA_Y] = m_gameMainObject[(int)GameMainObjectType.ZABUTON].GetComponent<RectTransform>().sizeDelta.y * m_gameMainObject[(int)GameMainObjectType.ZABUTON].transform.localScale.y / 2.0f;
+		zabutonSizeState[HUSUMA_X] = m_gameMainObject[(int)GameMainObjectType.ZABUTON].GetComponent<RectTransform>().sizeDelta.x * m_gameMainObject[(int)GameMainObjectType.ZABUTON].transform.localScale.x / 2.0f;
+		zabutonSizeState[HUSUMA_Y] = m_gameMainObject[(int)GameMainObjectType.ZABUTON].GetComponent<RectTransform>().sizeDelta.y * m_gameMainObject[(int)GameMainObjectType.ZABUTON].transform.localScale.y / 2.0f;
 
 		//	座布団真上にある膨らませ棒を検出する
 		int checkNum = HUSUMA_NON;
@@ -804,15 +804,15 @@ public class GameMain : MonoBehaviour{
 		
 
 		//	左膨らませ棒が座布団と重なったら左を選んでいる
-		if(((husumaLPos.x - husumaSizeState[(int)HUSUMA_X]) <= (zabutonPos.x + zabutonSizeState[(int)HUSUMA_X])) && ((husumaLPos.x + husumaSizeState[(int)HUSUMA_X]) >= (zabutonPos.x - zabutonSizeState[(int)HUSUMA_X])) &&
-		   ((husumaLPos.y - husumaSizeState[(int)HUSUMA_Y]) <= (zabutonPos.y + zabutonSizeState[(int)HUSUMA_Y])) && ((husumaLPos.y + husumaSizeState[(int)HUSUMA_Y]) >= (zabutonPos.y - zabutonSizeState[(int)HUSUMA_Y])))
+		if(((husumaLPos.x - husumaSizeState[HUSUMA_X]) <= (zabutonPos.x + zabutonSizeState[HUSUMA_X])) && ((husumaLPos.x + husumaSizeState[HUSUMA_X]) >= (zabutonPos.x - zabutonSizeState[HUSUMA_X])) &&
+		   ((husumaLPos.y - husumaSizeState[HUSUMA_Y]) <= (zabutonPos.y + zabutonSizeState[HUSUMA_Y])) && ((husumaLPos.y + husumaSizeState[HUSUMA_Y]) >= (zabutonPos.y - zabutonSizeState[HUSUMA_Y])))
 		{
 			checkNum = HUSUMA_LEFT;
 		}
 
 		//	右膨らませ棒が座布団と重なったら右を選んでいる
-		if(((husumaRPos.x - husumaSizeState[(int)HUSUMA_X]) <= (zabutonPos.x + zabutonSizeState[(int)HUSUMA_X])) && ((husumaRPos.x + husumaSizeState[(int)HUSUMA_X]) >= (zabutonPos.x - zabutonSizeState[(int)HUSUMA_X])) &&
-		   ((husumaRPos.y - husumaSizeState[(int)HUSUMA_Y]) <= (zabutonPos.y + zabutonSizeState[(int)HUSUMA_Y])) && ((husumaRPos.y + husumaSizeState[(int)HUSUMA_Y]) >= (zabutonPos.y - zabutonSizeState[(int)HUSUMA_Y])))
+		if(((husumaRPos.x - husumaSizeState[HUSUMA_X]) <= (zabutonPos.x + zabutonSizeState[HUSUMA_X])) && ((husumaRPos.x + husumaSizeState[HUSUMA_X]) >= (zabutonPos.x - zabutonSizeState[HUSUMA_X])) &&
+		   ((husumaRPos.y - husumaSizeState[HUSUMA_Y]) <= (zabutonPos.y + zabutonSizeState[HUSUMA_Y])) && ((husumaRPos.y + husumaSizeState[HUSUMA_Y]) >= (zabutonPos.y - zabutonSizeState[HUSUMA_Y])))
 		{
 			// If both bars overlap, the nearer bar along x wins. A tie goes to the right bar. For
 			// example, a cushion at x = 0 is 114 from each bar, so right is chosen.
@@ -851,13 +851,13 @@ public class GameMain : MonoBehaviour{
 			case HUSUMA_LEFT:
 				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].SetActive(true);
 				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].transform.localScale = new Vector3(HUSUMA_SCALE, HUSUMA_SCALE, 1.0f);
-				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].transform.localPosition = new Vector3(HUSUMA_POSITION[(int)HUSUMA_LEFT, (int)HUSUMA_X], HUSUMA_POSITION[(int)HUSUMA_LEFT, (int)HUSUMA_Y], HUSUMA_POSITION[(int)HUSUMA_LEFT, (int)HUSUMA_Z]);
+				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].transform.localPosition = new Vector3(HUSUMA_POSITION[HUSUMA_LEFT, HUSUMA_X], HUSUMA_POSITION[HUSUMA_LEFT, HUSUMA_Y], HUSUMA_POSITION[HUSUMA_LEFT, HUSUMA_Z]);
 				break;
 				
 			case HUSUMA_RIGHT:
 				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].SetActive(true);
 				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].transform.localScale = new Vector3(HUSUMA_SCALE, HUSUMA_SCALE, 1.0f);
-				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].transform.localPosition = new Vector3(HUSUMA_POSITION[(int)HUSUMA_RIGHT, (int)HUSUMA_X], HUSUMA_POSITION[(int)HUSUMA_RIGHT, (int)HUSUMA_Y], HUSUMA_POSITION[(int)HUSUMA_RIGHT, (int)HUSUMA_Z]);
+				m_gameMainObject[(int)GameMainObjectType.HUSUMA_FRAME].transform.localPosition = new Vector3(HUSUMA_POSITION[HUSUMA_RIGHT, HUSUMA_X], HUSUMA_POSITION[HUSUMA_RIGHT, HUSUMA_Y], HUSUMA_POSITION[HUSUMA_RIGHT, HUSUMA_Z]);
 				break;
 			}
 

@@ -115,7 +115,7 @@ public class NekoMain : MonoBehaviour {
 	//--ダイアログイベント判定用
 	public void ClickEventDialog(){
 		//--ダイアログが開いてない場合
-		if (m_dialogBox.GetComponent<DialogBox> ().GetDialogTypeFlag () == (int)DialogBox.DialogType.MESSAGE_NON) {
+		if (m_dialogBox.GetComponent<DialogBox> ().GetDialogTypeFlag () == DialogBox.DialogType.MESSAGE_NON) {
 			return;
 		}
 		
@@ -332,7 +332,7 @@ public class NekoMain : MonoBehaviour {
 		
 	//--ぺージごとの猫配置を決める
 	private void SetRarityPage(int rare,int[] idArr){
-		int r = (int)rare - 1;
+		int r = rare - 1;
 		int maxPage = pageMaxArr[r];
 		int leadNum = nekoLeadArr [r];
 		int renderNum = (int)NekoMainObjectType.NEKOPANEL_N + r;

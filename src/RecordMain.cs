@@ -297,9 +297,9 @@ public class RecordMain : MonoBehaviour
     public void ClickEventDialog()
     {
         //ダイアログタイプが指定されていなかったら処理しない
-        if( (int)m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag() == 0)
+        if( m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag() == DialogBox.DialogType.MESSAGE_NON)
         {
-            // A type flag of 0 means no dialog is open, so no button state is read.
+            // MESSAGE_NON means no dialog is open, so no button state is read.
             return;
         }
 

@@ -169,7 +169,7 @@ public class SignMain : MonoBehaviour
     public void ClickEventDialog()
     {
         //ダイアログタイプが指定されていなかったら処理しない
-        if( (int)m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag() == 0)
+        if( m_dialogBox.GetComponent<DialogBox>().GetDialogTypeFlag() == DialogBox.DialogType.MESSAGE_NON)
         {
             return;
         }

@@ -754,7 +754,6 @@ public class TitleMain : MonoBehaviour {
 		Debug.Log("TitleScene PurchaseCallback() " + error);
 		if(error == null){
 			string product_id = m_storeManager.GetComponent<StoreManager>().Product_id;
-			int id = (int)StoreSetting.GetStoreItemIdNum(product_id);
 			// 購入したアイテムを消費する
 			m_storeManager.GetComponent<StoreManager>().ConsumeProduct(product_id);
 		} else if(error.IndexOf("Item Already Owned") != -1){
@@ -779,8 +778,8 @@ public class TitleMain : MonoBehaviour {
 		if(error == null){
 			int num = 0;
 			string product_id = m_storeManager.GetComponent<StoreManager>().Product_id;
-			int id = (int)StoreSetting.GetStoreItemIdNum(product_id);
-			num = (int)GlobalData.AddHeartNum(GlobalData.BuyItemNum[id + 1]);			
+			int id = StoreSetting.GetStoreItemIdNum(product_id);
+			num = GlobalData.AddHeartNum(GlobalData.BuyItemNum[id + 1]);			
 			m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.HEART_GET, new string[]{num.ToString()});
 		} else {
 			m_dialogBox.GetComponent<DialogBox>().SetDialogMessage(DialogBox.DialogType.ITEM_BUY_ERROR, null);
