@@ -190,7 +190,7 @@ public class CommonData : MonoBehaviour {
 
 	public static int[,] GetNekoAlreadyProb() { return CAT_ALREADY_PROB; }	//応答多次元配列
 	public static int GetNekoAlreadyProbOne(int num1,int num2) { return CAT_ALREADY_PROB[num1,num2]; }	//応答単独数値
-	public static int isNekoAlreadyBrobMax() { return CAT_ALREADY_PROB_MAX; }	//応答単独数値
+	public static int GetNekoAlreadyProbMax() { return CAT_ALREADY_PROB_MAX; }	//応答単独数値
 
 
 	/* Tips文字取得 */

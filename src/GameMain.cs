@@ -375,12 +375,12 @@ public class GameMain : MonoBehaviour{
 
 		m_coinObject = new GameObject[COIN_ANIMATION];
 
-		UnityEngine.Object work1 = Resources.Load(PASS_COIN_PREFAB);
+		UnityEngine.Object coinPrefab = Resources.Load(PASS_COIN_PREFAB);
 
-		GameObject work2 = m_gameMainObject[(int)GameMainObjectType.COIN_PARENT];
+		GameObject coinParent = m_gameMainObject[(int)GameMainObjectType.COIN_PARENT];
 		for(int i = 0; i < m_coinObject.Length; i++){
-			m_coinObject[i] = (GameObject)Instantiate(work1);
-			m_coinObject[i].transform.SetParent(work2.transform, false);
+			m_coinObject[i] = (GameObject)Instantiate(coinPrefab);
+			m_coinObject[i].transform.SetParent(coinParent.transform, false);
 			m_coinObject[i].SetActive(false);
 		}
 
@@ -818,19 +818,19 @@ public class GameMain : MonoBehaviour{
 			// example, a cushion at x = 0 is 114 from each bar, so right is chosen.
 			if(checkNum != HUSUMA_NON)
 			{
-				float wkLine = husumaRPos.x - zabutonPos.x;
-				if(wkLine < 0.0f)
+				float rightDistance = husumaRPos.x - zabutonPos.x;
+				if(rightDistance < 0.0f)
 				{
-					wkLine *= -1.0f;
+					rightDistance *= -1.0f;
 				}
 
-				float wkPerson = zabutonPos.x - husumaLPos.x;
-				if(wkPerson < 0.0f)
+				float leftDistance = zabutonPos.x - husumaLPos.x;
+				if(leftDistance < 0.0f)
 				{
-					wkPerson *= -1.0f;
+					leftDistance *= -1.0f;
 				}
 				
-				if(wkLine <= wkPerson)
+				if(rightDistance <= leftDistance)
 				{
 					checkNum = HUSUMA_RIGHT;
 				}	
@@ -1024,9 +1024,9 @@ public class GameMain : MonoBehaviour{
 
 		if(nowSelectH == HUSUMA_LEFT){
 			m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition += new Vector3(setScaleX, 0.0f, 0.0f);
-			Vector3 workScaleX = m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition;
+			Vector3 husumaSetPos = m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition;
 			
-			if(workScaleX.x >= HUSUMA_SET_MAX_X){
+			if(husumaSetPos.x >= HUSUMA_SET_MAX_X){
 				m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition = new Vector3(HUSUMA_SET_MAX_X, 0.0f, 0.0f);
 			}
 
@@ -1039,8 +1039,8 @@ public class GameMain : MonoBehaviour{
 			// 右回答時は+=-を入れ替える
 			m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition -= new Vector3(setScaleX, 0.0f, 0.0f);
 			
-			Vector3 workScaleX = m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition;
-			if(workScaleX.x <= -HUSUMA_SET_MAX_X){
+			Vector3 husumaSetPos = m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition;
+			if(husumaSetPos.x <= -HUSUMA_SET_MAX_X){
 				m_gameMainObject[(int)GameMainObjectType.HUSUMA_SET].transform.localPosition = new Vector3(-HUSUMA_SET_MAX_X, 0.0f, 0.0f);
 			}
 
@@ -1085,13 +1085,13 @@ public class GameMain : MonoBehaviour{
 	public void AnimatorSetIncorZabuton(){
 		int incNum = (int)(GameMainObjectType.INCOR_ZABUTON1);
 
-		int works = lastWinNum + 1;
+		int zabutonCount = lastWinNum + 1;
 		
-		if(works > INCORRECT_MAX_ZABUTON){
-			works = INCORRECT_MAX_ZABUTON;
+		if(zabutonCount > INCORRECT_MAX_ZABUTON){
+			zabutonCount = INCORRECT_MAX_ZABUTON;
 		}
 		
-		for(int i = 0 ; i < works ; i++){
+		for(int i = 0 ; i < zabutonCount ; i++){
 			m_gameMainObject[(incNum + i)].SetActive(true);
 		}
 	}
@@ -1238,7 +1238,7 @@ public class GameMain : MonoBehaviour{
 		getNeko = new int[GlobalData.GET_ALREADYCAT_MAX];
 
 		//	取得済みの猫
-		int[] barnNekome = GlobalData.StringToArrayInt(GlobalData.GetSaveGettingCat());
+		int[] ownedNeko = GlobalData.StringToArrayInt(GlobalData.GetSaveGettingCat());
 
 		//	新しい猫の抽選
 		if(GlobalData.GetGmNewCat() == 0)
@@ -1249,33 +1249,33 @@ public class GameMain : MonoBehaviour{
 			{
 				if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_FIRSTWIN) == false)
 				{
-					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, true);
+					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, ownedNeko, true);
 					GlobalData.OnTutorialFlag(GlobalData.TUTORIALFLAG_FIRSTWIN);
 
 				}else if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_4THWIN) == false)
 				{
-					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, true);
+					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, ownedNeko, true);
 					GlobalData.OnTutorialFlag(GlobalData.TUTORIALFLAG_4THWIN);
 
 				}else if(GlobalData.CheckTutorialFlag(GlobalData.TUTORIALFLAG_6THWIN) == false)
 				{
-					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, true);
+					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, ownedNeko, true);
 					GlobalData.OnTutorialFlag(GlobalData.TUTORIALFLAG_6THWIN);
 				}
 				
 			}else{
 
-				getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.LEGEND, barnNekome, false);
+				getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.LEGEND, ownedNeko, false);
 				
 				if(getNeko[0] == 0){
-					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.SUPERRARE, barnNekome, false);
+					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.SUPERRARE, ownedNeko, false);
 				}
 				if(getNeko[0] == 0){
-					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.RARE, barnNekome, false);
+					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.RARE, ownedNeko, false);
 				}
 				
 				if(getNeko[0] == 0){
-					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, barnNekome, false);
+					getNeko[0] = GlobalData.LotteryCat(GlobalData.CAT_RARITY.NORMAL, ownedNeko, false);
 				}
 			}
 		}
@@ -1288,7 +1288,7 @@ public class GameMain : MonoBehaviour{
 
 		//	新猫が出なかったときの処理
 		if(getNeko[0] == 0){
-			getNeko = GlobalData.LotteryAlreadylCat(barnNekome);
+			getNeko = GlobalData.LotteryAlreadylCat(ownedNeko);
 		}
 
 		//	抽選結果を獲得する
@@ -1312,9 +1312,9 @@ public class GameMain : MonoBehaviour{
 	/// </summary>
 	private float CulcCoin()
 	{
-		int setw = GlobalData.GetGmSuccessionWin();
-		if(setw > CommonData.RES_COIN_SUCCESSWINMAX){
-			setw = CommonData.RES_COIN_SUCCESSWINMAX;
+		int successWin = GlobalData.GetGmSuccessionWin();
+		if(successWin > CommonData.RES_COIN_SUCCESSWINMAX){
+			successWin = CommonData.RES_COIN_SUCCESSWINMAX;
 		}
 
 		float moneyLPart = GlobalData.GetRandom(CommonData.RES_RANDOM_COIN) / 10.0f;
@@ -1323,14 +1323,14 @@ public class GameMain : MonoBehaviour{
 		int binBorder = GlobalData.GetRandom(256);
 		int sumBoader = 0;
 		
-		int systemNum = GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_MONEY);
+		int fortuneStar = GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_MONEY);
 		int[,] moneyProbArray = CommonData.GetMoneyLuckProb();
 		
-		// This is a weighted pick from row systemNum - 1. The weights are summed until the random
+		// This is a weighted pick from row fortuneStar - 1. The weights are summed until the random
 		// 0-255 value falls below the running total. If no weight range matches, the multiplier
 		// stays 0.
 		for(int y = 0 ; y < moneyProbArray.GetLength(1) ; y++){
-			sumBoader += moneyProbArray[systemNum - 1, y];
+			sumBoader += moneyProbArray[fortuneStar - 1, y];
 			if(binBorder < sumBoader){
 				moneyRPart = CommonData.GetMoneyLuckBonusOne(y);
 				break;
@@ -1338,7 +1338,7 @@ public class GameMain : MonoBehaviour{
 		}
 		
 		int exp = GetTotalPlayNumExp();
-		float doubleMoney = (CommonData.RES_BASE_COIN + moneyLPart) * (CommonData.RES_COIN_ADDWIN + setw) * moneyRPart;
+		float doubleMoney = (CommonData.RES_BASE_COIN + moneyLPart) * (CommonData.RES_COIN_ADDWIN + successWin) * moneyRPart;
 		// Each part is rounded through the coin display string, so the added amount matches what
 		// the player sees.
 		doubleMoney = float.Parse(GlobalData.DrawCoinString(doubleMoney));
@@ -1361,27 +1361,27 @@ public class GameMain : MonoBehaviour{
 	private float CulcTakasa()
 	{
 		int[,] workLuckProbArray = CommonData.GetWorkLuckProb();
-		float moneyLPart = GlobalData.GetRandom(CommonData.RES_RANDOM_HIGHER) / 100.0f;
-		float moneyRPart = 0.0f;
+		float heightLPart = GlobalData.GetRandom(CommonData.RES_RANDOM_HIGHER) / 100.0f;
+		float heightRPart = 0.0f;
 		
 		int binBorder = GlobalData.GetRandom(256);
 		int sumBoader = 0;
 		
-		int systemNum = GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_WORK);
+		int fortuneStar = GlobalData.GetTypeFortune(GlobalData.FORTUNE_TODAY, GlobalData.FORTUNE_WORK);
 
 		for(int y = 0 ; y < workLuckProbArray.GetLength(1) ; y++){
-			sumBoader += workLuckProbArray[systemNum-1, y];
+			sumBoader += workLuckProbArray[fortuneStar-1, y];
 			
 			if(binBorder < sumBoader){
-				moneyRPart = CommonData.GetWorkLuckBonusOne(y);
+				heightRPart = CommonData.GetWorkLuckBonusOne(y);
 				break;
 			}
 		}
 		
 		int exp = GetMaxSuccessExp();
-		float doubleMoney = (CommonData.RES_BASE_HIGHER + moneyLPart) * moneyRPart;
-		float normalExp = doubleMoney * exp / CommonData.RES_EXP_DIVISION;
-		float bonusExp= doubleMoney * (exp - CommonData.RES_EXP_DIVISION) / CommonData.RES_EXP_DIVISION; 
+		float baseHeight = (CommonData.RES_BASE_HIGHER + heightLPart) * heightRPart;
+		float normalExp = baseHeight * exp / CommonData.RES_EXP_DIVISION;
+		float bonusExp= baseHeight * (exp - CommonData.RES_EXP_DIVISION) / CommonData.RES_EXP_DIVISION; 
 		
 		GlobalData.AddHigherBonus(bonusExp);
 

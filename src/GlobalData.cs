@@ -1921,7 +1921,7 @@ public class GlobalData : MonoBehaviour
   public static int[] LotteryAlreadylCat(int[] arr)
   {
     int[,] nekoAlreadyProb = CommonData.GetNekoAlreadyProb();
-    int probMax = CommonData.isNekoAlreadyBrobMax();
+    int probMax = CommonData.GetNekoAlreadyProbMax();
     int[] ownedIds = new int[arr.Length];
     int ownedCount = 0;
     for (int index = 0; index < GlobalData.nekoDataList.Length; ++index)

@@ -22,7 +22,7 @@ public class NcmbDataStore : MonoBehaviour
 
 	static bool _isInitialized = false;
 
-	string      m_forTune;
+	string      m_fortune;
 
 	int			errorCount;
 	CONNECT_TYPE	nowConnect;
@@ -43,7 +43,7 @@ public class NcmbDataStore : MonoBehaviour
 
 	void Start()
 	{
-	    m_forTune = "0";
+	    m_fortune = "0";
 		errorCount = 0;
 		nowConnect = CONNECT_TYPE.CONNECT_NON;
 		errorRetryFlag = false;
@@ -60,7 +60,7 @@ public class NcmbDataStore : MonoBehaviour
 	public void ConnectFortuneDataStart( int data )
 	{
 		connData = data;
-		m_forTune = "";
+		m_fortune = "";
 		errorCount = 0;
 		nowConnect = CONNECT_TYPE.CONNECT_FORTUNE;
 		connectState = CONNECT_STATE.CONNECT_ING;
@@ -87,7 +87,7 @@ public class NcmbDataStore : MonoBehaviour
                         errorRetryFlag = false;
 
                         Debug.Log("NcmbDataStore:errorCount 過ぎたので次へ");
-                        m_forTune = "0";
+                        m_fortune = "0";
                         errorCount = 0;
                         connectState = CONNECT_STATE.CONNECT_END;
                     }
@@ -104,7 +104,7 @@ public class NcmbDataStore : MonoBehaviour
                         Debug.Log("リストあり");
                         NCMBObject obj = objectList[0];
 
-                        m_forTune = obj["month"].ToString() + GlobalData.DELIM_WARD + obj["fortune"].ToString();
+                        m_fortune = obj["month"].ToString() + GlobalData.DELIM_WARD + obj["fortune"].ToString();
 
                         errorCount = 0;
                         connectState = CONNECT_STATE.CONNECT_END;
@@ -113,7 +113,7 @@ public class NcmbDataStore : MonoBehaviour
                     {
                         Debug.Log("リストなし");
 
-                        m_forTune = "0";
+                        m_fortune = "0";
                         errorCount = 0;
                         connectState = CONNECT_STATE.CONNECT_END;
                     }
@@ -133,7 +133,7 @@ public class NcmbDataStore : MonoBehaviour
 	//-	出力	：	成功	values
 	public string GetFortuneString()
 	{
-		return( m_forTune );
+		return( m_fortune );
 	}
 
 	//-	機能	：運勢string情報をリセットする
@@ -141,7 +141,7 @@ public class NcmbDataStore : MonoBehaviour
 	//-	出力	：	なし
 	public void ResetFortuneString()
 	{
-		m_forTune = "";
+		m_fortune = "";
 	}
 
 	//-	機能	：接続状態を返す

@@ -370,8 +370,8 @@ public class NekoMain : MonoBehaviour {
 
 	//次のページへ切り替える
 	private void ChangeNextPage(){
-		int obName = (int)NekoMainObjectType.NEKOPANEL_N + nowRarity - 1;
-		Vector3 pos = m_gameMainObject [obName].transform.localPosition;
+		int panelIndex = (int)NekoMainObjectType.NEKOPANEL_N + nowRarity - 1;
+		Vector3 pos = m_gameMainObject [panelIndex].transform.localPosition;
 		// Panel x is 0 or negative; -1440 / 720 = -2, negated to page 2. Truncation means only
 		// positions on a page boundary give an exact page.
 		int px = (int)(pos.x / PAGE_WIDTH);

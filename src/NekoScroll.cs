@@ -22,15 +22,15 @@ public class NekoScroll : MonoBehaviour {
 	// Update
 	void Update () {
 		if (sliderAutoMove) {
-			Vector3 angoal = gameObject.transform.localPosition;
+			Vector3 position = gameObject.transform.localPosition;
 			Vector3 sliderAutoMovePosition = new Vector3(sliderAutoAdd, 0.0f, 0.0f);
-			angoal += sliderAutoMovePosition;
-			gameObject.transform.localPosition = angoal;
+			position += sliderAutoMovePosition;
+			gameObject.transform.localPosition = position;
 			// Stops once the goal is reached or passed in the direction of travel and clamps to
 			// it, so a 50 or 100 step cannot overshoot.
-			if(sliderAutoAdd<=0 && angoal.x<= sliderAutoGoal || sliderAutoAdd>=0 && angoal.x>= sliderAutoGoal){
-				angoal.x = sliderAutoGoal;
-				gameObject.transform.localPosition = angoal;
+			if(sliderAutoAdd<=0 && position.x<= sliderAutoGoal || sliderAutoAdd>=0 && position.x>= sliderAutoGoal){
+				position.x = sliderAutoGoal;
+				gameObject.transform.localPosition = position;
 				sliderAutoMove = false;
 				sliderAutoAdd = 0;
 				// Callback fires before sliderFlick clears, so ChangeNextPage sees the final
@@ -47,7 +47,6 @@ public class NekoScroll : MonoBehaviour {
 	public void MoveCatList(CustomInput input){
 		Debug.Log("MoveCatList()");
 		float dx = input.DeltaPosition.x;
-		Vector3 rect = gameObject.GetComponent<RectTransform>().position;
 		Vector3 gameMainPos = gameObject.transform.localPosition;
 		//---左端右端の判定用
 		if(dx>0 && gameMainPos.x>=0){

@@ -117,27 +117,27 @@ public class RecordMain : MonoBehaviour
         GlobalData.SetNowSceneNumber( GlobalData.GD_SCENE_NUMBER.RECORDSCENE);
 
         //本日の記録表示
-        int[] historyWinArr = GlobalData.GetDailyWinArr();
-        // Indexed in step with historyWinArr, so it must be at least as long; m_dailyObject needs
+        int[] dailyWinArr = GlobalData.GetDailyWinArr();
+        // Indexed in step with dailyWinArr, so it must be at least as long; m_dailyObject needs
         // the same length.
         int[] dailyWinNumArr = GlobalData.GetDailyWinNumArr();
-        for (int i = 0; i < historyWinArr.Length; i++)
+        for (int i = 0; i < dailyWinArr.Length; i++)
         {
             // Rows are 42 units apart going down, e.g. row 3 sits at y = -126.
             float height = -42 * i;
             string text = string.Empty;
             // 0 is a loss, a positive count is a stack count, and -1 marks a row to leave blank;
             // any other negative value also leaves the text empty.
-            if (historyWinArr[i] == 0)
+            if (dailyWinArr[i] == 0)
             {
                 text = "Lose";
             }
-            else if( historyWinArr[i] > -1)
+            else if( dailyWinArr[i] > -1)
             {
-                text = GlobalData.ChangeKanSuji( historyWinArr[i]) + "重ね";
+                text = GlobalData.ChangeKanSuji( dailyWinArr[i]) + "重ね";
             }
             // SetPanelColor maps -1 to sprite 0, so a blank row still needs a valid sprite.
-            m_dailyObject[i].GetComponent< RecordPanel>().SetDailyRecord( historyWinArr[i], m_gameSprite[ SetPanelColor( historyWinArr[i])],
+            m_dailyObject[i].GetComponent< RecordPanel>().SetDailyRecord( dailyWinArr[i], m_gameSprite[ SetPanelColor( dailyWinArr[i])],
                                                                                     text, dailyWinNumArr[i].ToString() + "回",
                                                                                     new Vector3( 0, height, 0));
         }
@@ -194,7 +194,7 @@ public class RecordMain : MonoBehaviour
 
 
         //本日の最高積重ね数表示
-        int dailyMax = historyWinArr[0];
+        int dailyMax = dailyWinArr[0];
         // Index 0 of the daily array is read as today's best, so it must not be empty; a blank
         // (-1) shows as zero.
         if( dailyMax <= 0) { dailyMax = 0; }
