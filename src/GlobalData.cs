@@ -1039,7 +1039,7 @@ public class GlobalData : MonoBehaviour
       // At most 10 hearts' worth of time (1800 s) is added per call.
       if (spent > GlobalData.DEFAULT_HEARTNUM)
         spent = GlobalData.DEFAULT_HEARTNUM;
-      long seconds = GlobalData.HEART_RECOVER_TIME * (long) spent;
+      long seconds = GlobalData.HEART_RECOVER_TIME * spent;
       DateTime recoveryTime = GlobalData.GetSaveCompRecoveryTime();
       if (nowTimeDateTime.Ticks > recoveryTime.Ticks)
         recoveryTime = nowTimeDateTime;
